@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using CODE;
-using Privinix.PaintLib;
 using Privinix;
 using System.Collections.Generic;
 
@@ -10,6 +9,226 @@ namespace UPS_Ssetting_Tool
 {
     public partial class Form1 : System.Windows.Forms.Form
     {
+        #region Form Start
+
+        public delegate void delegate1ManageDoneEvent(Int32 Res, CommandClass Val);
+        public delegate void delegateAskCommand(Int32 Res, CommandClass Val, byte[] Arry);
+        public delegate void WriteClickToInterfaceDelegate(WriteTextBox Obj);
+        public delegate void ComboWriteClickToInterfaceDelegate(WriteComboBox Obj);
+        public delegate void ComboWrite_ClickTo_Interface_For_VA_W_setting_value_by_driver_board_Delegate(WriteComboBox Obj);
+        public delegate void CheckWriteClickToInterfaceDelegate(WriteCheckBox Obj);
+        public delegate void ButtonWriteClickToInterfaceDelegate(WriteButton Obj);
+        public delegate void ButtonWrite_Ares_ClickToInterfaceDelegate(WriteButton Obj);
+        public delegate void BaudandPriorityClickEventCallBackDelegate(BaudandPriority Obj);
+        public delegate void MonthDayClickToInterfaceDelegate(MonthDay Obj);
+        public delegate void YearMonthDayClickToInterfaceDelegate(YearMonthDay Obj);
+        public delegate void WriteClickFatherDelegate(FatherObj Obj);
+        public delegate void WriteComboBoxSelect_Form1Delegate(WriteComboBox_plus_TextBox Obj);
+        public delegate void WriteMultiComboBoxSelect_Form1Delegate(WriteComboBox_Multiple Obj);
+        public delegate void AutonomyObjSelect_Form1Delegate(AutonomyObj Obj);
+        public delegate void DryContactRealyDelegate_Default_All_inForm1(DryContactRealyObj Obj);
+        public delegate void OutLet_Setting_Click_To_Interface_Delegate(OutLet_setting_Group Obj, int xx);
+
+        public static PageAllObj BatteryStatus;
+        public static bool IsAgency = Form4.Identity == Form4.identity.Agency;
+        public static bool IsFactory = Form4.Identity == Form4.identity.Factory;
+        public static bool IsAgencyJP = false;
+        public static bool IsESS = false;
+        public static bool IsProtectbattery = false;
+        public static volatile bool RestIsOK = false;
+        public static string Machine_Type = "";
+        public static int Manual_Outlet_Control_Switch_Value = 0;
+
+        PageAllObj Measurement = new PageAllObj();
+        PageAllObj ADCStatus = new PageAllObj();
+        PageAllObj UPSStatus = new PageAllObj();
+        PageAllObj SPECFUN = new PageAllObj();
+        PageAllObj OutLetRelay = new PageAllObj();
+        PageAllObj OutLetRelay_1 = new PageAllObj();
+        PageAllObj Calibration = new PageAllObj();
+        PageAllObj Dry_Contract = new PageAllObj();
+        PageAllObj SoftwareInformation = new PageAllObj();
+        PageAllObj TableStatus = new PageAllObj();
+        PageAllObj Information = new PageAllObj();
+
+        internal ManageClass ManagePrivinix = new ManageClass();
+        JBUSMemClass JMC = new JBUSMemClass();
+        Form2 F2;
+        TipBox TipForm = new TipBox();
+        TipBox TipForm2 = new TipBox();
+        int Obj_X_Position = 560;
+        int Obj_Y_Position = 32;
+        List<string> _All_Imformation_ = new List<string>();
+        MachineModeEnum MachineMode;
+        int CalibationStep = 0;
+        volatile bool WTF_Flag_Manual_Control_Switch = false;
+        System.Threading.Thread workerThread;
+        volatile bool Working = false;
+        bool DryCard_CheckAndRead_OK = false;
+        bool DryCard_IO_CheckAndRead_OK = false;
+        bool drycard_Default_seperate = false;
+        bool fakeFlag = false;
+        string Global_FileName = "";
+        bool DoneAllClearInformation = false;
+        WriteTextBox[] userWriteTextBox = new WriteTextBox[2];
+        int oldRelayNumber = -1;
+        int oldRelayNumber_1 = -1;
+        List<ShowObj> TPage1Obj = new List<ShowObj>();
+        List<ShowObj> For_Temperature { get { return TPage1Obj; } }
+        DateTime BatteryTime;
+        string PortName = "";
+        private specialSetting spSetting = new specialSetting();
+        public specialSetting specialSetting { get { return spSetting; } set { spSetting = value; } }
+
+        /// <summary>
+        /// 連線模式: 依 Form4 判斷的機種與連接埠
+        /// </summary>
+        public Form1(int MachineSelectIndex, string Port)
+        {
+            InitializeComponent();
+            MachineMode = (MachineModeEnum)MachineSelectIndex;
+            PortName = Port;
+            comboBox1_DropDown(null, null);
+        }
+
+        /// <summary>
+        /// 檢視模式: 顯示存檔內容, 不連線
+        /// </summary>
+        public Form1(string SerialNumber, string FileName)
+        {
+            InitializeComponent();
+            fakeFlag = true;
+            Global_FileName = FileName;
+            MachineMode = SerialNumber.StartsWith("AS") ? MachineModeEnum.ARES : MachineModeEnum.MS_III;
+        }
+
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            Machine_Type = MachineMode.ToString();
+            F2 = new Form2(this);
+            BatteryStatus = new PageAllObj();
+            BatteryTime = FunctionClass.LoadDateWithSecurity(Application.StartupPath + "/BatteryTime.dat");
+            FunctionClass.LoadJMCWithTitleAndSecurity(JMC, Application.StartupPath + "/WorkMode.jmc");
+            MakeWritePage(tabPage1, Measurement, "/Page/Measurement.txt", 0, JMC);
+            MakeWritePage(tabPage2, ADCStatus, "/Page/ADCStatus.txt", 1, JMC);
+            MakeWritePage(tabPage3, UPSStatus, "/Page/UPSStatus.txt", 2, JMC);
+            MakeWritePage(tabPage7, SPECFUN, "/Page/SPECFUN.txt", 3, JMC);
+            MakeWritePage(tabPage4, BatteryStatus, "/Page/BatteryStatus.txt", 4, JMC);
+            MakeWritePage(tabPage10, OutLetRelay, "/Page/OutLetRelay.txt", 5, JMC);
+            MakeWritePage(tabPage12, OutLetRelay_1, "/Page/OutLetRelay_1.txt", 6, JMC);
+            MakeWritePage(tabPage6, Calibration, "/Page/Calibration.txt", 7, JMC);
+            MakeWritePage(tabPage11, Dry_Contract, "/Page/Dry_Contract.txt", 8, JMC);
+            MakeWritePage(tabPage8, SoftwareInformation, "/Page/SoftwareInformation.txt", 9, JMC);
+            MakeWritePage(tabPage9, TableStatus, "/Page/TableStatus.txt", 10, JMC);
+            MakeWritePage(tabPage5, Information, "/Page/Information.txt", 11, JMC);
+
+            ManagePrivinix.DoneOneEvent += new DoneDelegate(ManageDoneOneEvent);
+            ManagePrivinix.DoneAllEvent += new DoneDelegate(ManageDoneAllEvent);
+            ManagePrivinix.AskCommand_returnData += new AskData_Delegate(SendCommand_and_WriteTo_Board);
+
+            Working = true;
+            if (fakeFlag)
+            {
+                FunctionClass.ReadFileToMem(ref ManagePrivinix.MachineJbusMem, Global_FileName);
+                workerThread = new System.Threading.Thread(WorkFakeLoop);
+                workerThread.Start();
+                button5_Click(null, null);
+            }
+            else
+            {
+                workerThread = new System.Threading.Thread(WorkLoop);
+                workerThread.Start();
+                comboBox1.SelectedItem = PortName;
+            }
+        }
+
+        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            StopWorking();
+        }
+
+        /// <summary>
+        /// 以 comboBox1 的連接埠連線
+        /// </summary>
+        private void button1_Click(object sender, EventArgs e)
+        {
+            ManagePrivinix.ConnectSetting = comboBox1.SelectedItem.ToString();
+            if (ManagePrivinix.ConnectSetting == "USB")
+                ManagePrivinix.DoConnectUSB();
+            else
+                ManagePrivinix.DoConnectRS232();
+            InToWorkMode("Test Connecting");
+        }
+
+        /// <summary>
+        /// 重新讀取 Key Table 與全部資料
+        /// </summary>
+        private void button5_Click(object sender, EventArgs e)
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new EventHandler(button5_Click), new object[] { sender, e });
+                return;
+            }
+            ManagePrivinix.AddReadKeyTableCommand(0xF000, 0x58, -2, "Read KeyTable");
+            InToWorkMode("Read Key Table");
+        }
+
+        private void InToBatterySettingButton_Click(object sender, EventArgs e)
+        {
+            foreach (YearMonthDay Obj in BatteryStatus.YearMonthDayList)
+                Obj.Enabled = true;
+        }
+
+        /// <summary>
+        /// 量測頁: 與 RenewInterface 相同的排列, 含 ShowObj
+        /// </summary>
+        private void RenewMeasureInterface(TabPage InPanel, PageAllObj PageObj)
+        {
+            int iIncreaseX = 0;
+            int iIncreaseY = 0;
+            InPanel.AutoScroll = false;
+            foreach (FatherObj cTempObj in PageObj.ControlList)
+            {
+                ShowObj Show = cTempObj as ShowObj;
+                if (Show != null && fakeFlag)
+                    Show.SetShowOutForFake(ManagePrivinix.MachineJbusMem);
+                else if (Show != null)
+                    Show.SetShowOut(ManagePrivinix.MachineJbusMem);
+
+                InPanel.Controls.Remove(cTempObj);
+                cTempObj.Visible = cTempObj.ShoOut;
+                if (cTempObj.Visible)
+                {
+                    cTempObj.Left = cTempObj.X * Obj_X_Position + 60;
+                    if (cTempObj.X == 0)
+                        cTempObj.Top = iIncreaseX++ * Obj_Y_Position + 50;
+                    else
+                        cTempObj.Top = iIncreaseY++ * Obj_Y_Position + 50;
+                }
+                InPanel.Controls.Add(cTempObj);
+            }
+            InPanel.AutoScroll = true;
+        }
+
+        private void UpdateValueTPage1()
+        {
+            foreach (ShowObj S in TPage1Obj)
+                S.ShowData(ManagePrivinix.MachineJbusMem);
+        }
+
+        /// <summary>
+        /// 輪詢量測時, 定時以 MachineJbusMem 更新量測頁
+        /// </summary>
+        private void timer1_Tick(object sender, EventArgs e)
+        {
+            if (!ManagePrivinix.ReadedKeyTable) return;
+            Measurement.JbusMenToObjData(ManagePrivinix.MachineJbusMem);
+            UpdateValueTPage1();
+        }
+
+        #endregion
+
         #region Update to Widget
 
         private void UpdateValueADCStatus()
@@ -153,7 +372,7 @@ namespace UPS_Ssetting_Tool
         }
         private void ReNewCalibration()
         {
-            if (MyMachineMode == MachineModeEnum.MS_III)
+            if (MachineMode == MachineModeEnum.MS_III)
             {
                 Int32 tmp = 0;
                 bool Enable_Flag = false;

@@ -191,7 +191,7 @@ namespace LanbeRix
                 //The first 4 bytes (cbSize) must contain the structure's size
                 DeviceManagementApiDeclarations.SetupDiGetDeviceInterfaceDetail(hDevInfo, ref DevInterfaceData, DevInterfaceDetailData, NeedSize, ref NeedSize,
                                                                            IntPtr.Zero);
-                IntPtr pDevicePathName = new IntPtr(DevInterfaceDetailData.ToInt32() + 4);
+                IntPtr pDevicePathName = new IntPtr(DevInterfaceDetailData.ToInt64() + 4);
                 DevicePath[j] = Marshal.PtrToStringAuto(pDevicePathName);
                 Marshal.FreeHGlobal(DevInterfaceDetailData);
 

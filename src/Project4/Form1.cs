@@ -104,7 +104,7 @@ namespace UPS_Ssetting_Tool
 					return;
 				}
 				
-				if(this.MyMachineMode==MachineModeEnum.ARES)
+				if(this.MachineMode==MachineModeEnum.ARES)
 				{
 				
 				      Done=false;
@@ -150,7 +150,7 @@ namespace UPS_Ssetting_Tool
 			{
 				
 				
-				if(this.MyMachineMode==MachineModeEnum.ARES)
+				if(this.MachineMode==MachineModeEnum.ARES)
 				{
 				
 				      Done=false;

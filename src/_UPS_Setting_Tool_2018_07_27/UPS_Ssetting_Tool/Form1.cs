@@ -347,7 +347,7 @@ namespace UPS_Ssetting_Tool
                     MD.SetWorkModeShowOut(InJMC);
 
                     //加入回呼函數
-                    MD.WriteMonthDayEvent += new WriteMonthDay.WriteMonthDayDelegate(this.MonthDayClickEventCallBack);
+                    MD.WriteMonthDayEvent += new MonthDay.WriteMonthDayDelegate(this.MonthDayClickEventCallBack);
 
                     // Ares專用3
                     if (Type == 1005) MD.ReadOnly = true;

@@ -1069,7 +1069,7 @@ namespace UPS_Ssetting_Tool
 
         private void button21_Click(object sender, EventArgs e)
         {
-            Privinix.JbusTool.Jbus_SetWord(ManagePrivinix.InterFaceJbusMem, 0x0386, 0x03);
+            Privinix.JbusTool.Jbus_SetWord(ManagePrivinix.InterFaceJbusMem, 910, 0x03);
             ManagePrivinix.AddWriteOneWordDataCommand(57799, 1, "Configure to  Default");
 
             InToWorkMode("Configure to  Default");
