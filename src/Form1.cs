@@ -1001,8 +1001,7 @@ namespace UPS_Ssetting_Tool
 
              Obj.DataInJbus(ManagePrivinix.MachineJbusMem);
 
-             if (IsESS == true)
-                 ManagePrivinix.AddWriteOneWordDataCommand(Obj.MyAdress, Obj.PageNum, "Write " + Obj.MyText);//publish
+             ManagePrivinix.AddWriteOneWordDataCommand(Obj.MyAdress, Obj.PageNum, "Write " + Obj.MyText);//publish
 
           
              if (Obj.MyAdress >= 57802 && Obj.MyAdress <= 57810)

@@ -18,6 +18,12 @@ namespace UPS_Ssetting_Tool {
 		public event SelectedIndexChanged_For_WA_Event_Delegate SelectedIndexChanged_For_WA_Event;
 		public event SelectedIndexChanged_For_NXT_Event_Delegate SelectedIndexChanged_For_NXT_Event;
 
+		public delegate void WriteComboBoxWriteClickDelegate(WriteComboBox Obj);
+		public delegate void WriteComboBoxFor_0XE155_Bit4_Delegate(WriteComboBox Obj);
+		public delegate void SelectedIndexChanged_For_0XE153_Bit1_Event_Delegate();
+		public delegate void SelectedIndexChanged_For_WA_Event_Delegate(int index);
+		public delegate void SelectedIndexChanged_For_NXT_Event_Delegate(int index);
+
 		public List<int> ComboVal = new List<int>();
 
 		public static bool for_VA_and_W  = false;
@@ -781,6 +787,11 @@ namespace UPS_Ssetting_Tool {
 
 		public string GetValue() {
 			return (label2.Text + "\t" + comboBox3.Items[comboBox3.SelectedIndex].ToString());
+		}
+
+		// 顯示中的值 (不含標題)
+		public string Value() {
+			return comboBox3.Text;
 		}
 
 		protected override void Dispose(bool disposing) {
