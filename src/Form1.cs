@@ -56,7 +56,7 @@ namespace UPS_Ssetting_Tool
         Form2 F2;
         TipBox TipForm = new TipBox();
         TipBox TipForm2 = new TipBox();
-        int Obj_X_Position = 560;
+        int Obj_X_Position = 660;
         int Obj_Y_Position = 32;
         List<string> _All_Imformation_ = new List<string>();
         MachineModeEnum MachineMode;

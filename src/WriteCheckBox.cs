@@ -89,17 +89,16 @@ namespace UPS_Ssetting_Tool
         }
 
         /// <summary>
-        /// Relay 組的沒用位元 (名稱空白) 標為 NoUSE 且不能勾選;
-        /// Relay 組存在時 Form1 會把整組 8 個位元都顯示出來
+        /// 隱藏名稱為 NoUSE 的位元 (Relay 組中沒用的位元)
         /// </summary>
         public void VisibleNoUSE()
         {
             for (int i = 0; i < 16; i++)
             {
-                if (LabelArray[i].Text == "")
+                if (LabelArray[i].Text == "NoUSE")
                 {
-                    LabelArray[i].Text = "NoUSE";
-                    CheckArray[i].Enabled = false;
+                    CheckArray[i].Visible = false;
+                    LabelArray[i].Visible = false;
                 }
             }
         }
@@ -202,7 +201,7 @@ namespace UPS_Ssetting_Tool
             for (int i = 0; i < 16; i++)
             {
                 int Left = (i < 8) ? 20 : 520;
-                int Top = 32 + (i % 8) * 32;
+                int Top = 24 + (i % 8) * 22;
                 this.CheckArray[i] = new CheckBox();
                 this.CheckArray[i].Location = new Point(Left, Top);
                 this.CheckArray[i].Name = "checkBox" + i;
@@ -224,7 +223,7 @@ namespace UPS_Ssetting_Tool
             this.Font = new Font("新細明體", 12F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(136)));
             this.Margin = new Padding(2, 3, 2, 3);
             this.Name = "WriteCheckBox";
-            this.Size = new Size(1000, 288);
+            this.Size = new Size(1000, 204);
             this.ResumeLayout(false);
         }
     }

@@ -47,7 +47,7 @@ namespace UPS_Ssetting_Tool
                 System.Threading.Thread.Sleep(500);
                 int bytes = serialPort1.BytesToRead;
                 byte[] QoneInstructioData = new byte[bytes];
-                serialPort1.Read(QoneInstructioData, 0, bytes);
+                if (bytes > 0) serialPort1.Read(QoneInstructioData, 0, bytes);
                 string strdata = Encoding.Default.GetString(QoneInstructioData);
 
                 if (strdata.Contains("#"))
