@@ -1,0 +1,250 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace UPS_Ssetting_Tool.Tests
+{
+    /// <summary>
+    /// Form1 connected over USB to an ARES device stand-in, after its first read.
+    /// </summary>
+    public sealed class Online : IDisposable
+    {
+        public readonly Device Ups = new Device("ares.csv", "AS1E012001");
+        public readonly Rig Ui = new Rig();
+        public readonly Form1 Main;
+
+        public Online()
+        {
+            Form4.FirmWare_Version = "AS1E012001";
+            Main = Ui.Connect(2, "USB");
+        }
+
+        public T Row<T>(string Page, int Register) where T : FatherObj
+        {
+            return ((PageAllObj)Rig.Get(Main, Page)).ControlList.OfType<T>().First(x => x.MyAdress == Register);
+        }
+
+        public void Click(object Owner, string ButtonName)
+        {
+            Rig.Until(() => Ui.Run(() => Main.Enabled), 30000);
+            Ui.Run(() =>
+            {
+                Button Target = (Button)Rig.Get(Owner, ButtonName);
+                for (Control Up = Target; Up != null; Up = Up.Parent)
+                    if (Up is TabPage)
+                        ((TabControl)Up.Parent).SelectedTab = (TabPage)Up;
+                Target.PerformClick();
+            });
+        }
+
+        public void Dispose()
+        {
+            Ui.Dispose();
+            Ups.Dispose();
+        }
+    }
+
+    public class FormJobTests : IClassFixture<Online>
+    {
+        readonly Online On;
+        readonly Device Ups;
+        readonly Rig Ui;
+
+        public FormJobTests(Online Fixture)
+        {
+            On = Fixture;
+            Ups = On.Ups;
+            Ui = On.Ui;
+        }
+
+        int Count(string Text)
+        {
+            lock (Ui.Boxes) return Ui.Boxes.Count(b => b == Text);
+        }
+
+        void Wait(Func<bool> Condition)
+        {
+            Assert.True(Rig.Until(Condition, 30000));
+        }
+
+        [Fact]
+        public void ReadShowsTheEnabledPagesWithTheDeviceValues()
+        {
+            Assert.Null(Ui.Run(() => ((TabPage)Rig.Get(On.Main, "tabPage11")).Parent));
+            Assert.NotNull(Ui.Run(() => ((TabPage)Rig.Get(On.Main, "tabPage4")).Parent));
+            WriteTextBox Batteries = On.Row<WriteTextBox>("BatteryStatus", 0xE149);
+            Assert.True(Batteries.ShoOut);
+            Assert.Equal(Ups.Read(0xE149).ToString(), Ui.Run(() => Batteries.Value()));
+        }
+
+        [Fact]
+        public void MeasurementFollowsTheDevice()
+        {
+            WriteTextBox Input = On.Row<WriteTextBox>("Measurement", 0xE000);
+            Ups.Write(0xE000, 2222);
+            Wait(() => Ui.Run(() => Input.Value()) == "222.2");
+        }
+
+        [Fact]
+        public void WriteOneSettingReachesTheDevice()
+        {
+            WriteTextBox Table = On.Row<WriteTextBox>("TableStatus", 0xE10C);
+            Ups.Write(0xE1C8, 0);
+            Ui.Run(() => ((TextBox)Rig.Get(Table, "textBox37")).Text = "1234");
+            On.Click(Table, "button3");
+            Ui.WaitBox("Write Battery run down table 00 Success.");
+            Assert.Equal(1234, Ups.Read(0xE10C));
+            Assert.Equal(1, Ups.Read(0xE1C8));
+        }
+
+        [Fact]
+        public void WrongEntriesAreRefusedAndNothingIsSent()
+        {
+            WriteTextBox Table = On.Row<WriteTextBox>("TableStatus", 0xE10D);
+            int Before = Ups.Read(0xE10D);
+            foreach (string Entry in new[] { "99999", "1.2.3" })
+            {
+                Ui.Run(() => ((TextBox)Rig.Get(Table, "textBox37")).Text = Entry);
+                On.Click(Table, "button3");
+            }
+            Assert.True(Ui.Saw("Input value out of range!"));
+            Assert.True(Ui.Saw("Wrong Value!"));
+            System.Threading.Thread.Sleep(1500);
+            Assert.Equal(Before, Ups.Read(0xE10D));
+        }
+
+        [Fact]
+        public void ConfigureToDefaultSendsTheResetWord()
+        {
+            Ups.Write(0xE1C7, 0);
+            On.Click(On.Main, "button21");
+            Wait(() => Ups.Read(0xE1C7) == 3);
+        }
+
+        [Fact]
+        public void DefaultsAreShownWithoutSending()
+        {
+            WriteTextBox Delay = On.Row<WriteTextBox>("UPSStatus", 0xE171);
+            int Before = Ups.Read(0xE171);
+            On.Click(On.Main, "button3");
+            Ui.WaitBox("initial work completely");
+            Assert.Equal("10", Ui.Run(() => Delay.Value()));
+            Assert.Equal(Before, Ups.Read(0xE171));
+        }
+
+        [Fact]
+        public void ReadRegisterReadsAllAgain()
+        {
+            int Before = Count("READ ALL Success.");
+            On.Click(On.Main, "button19");
+            Wait(() => Count("READ ALL Success.") == Before + 1);
+        }
+
+        [Fact]
+        public void CancelStopsTheQueueAndGivesTheWindowBack()
+        {
+            int Before = Count("READ ALL Success.");
+            Ui.Run(() =>
+            {
+                Rig.Call(On.Main, "button5_Click", null, EventArgs.Empty);
+                Rig.Call(Rig.Get(On.Main, "F2"), "button1_Click", null, EventArgs.Empty);
+            });
+            Assert.True(Ui.Run(() => On.Main.Enabled && !((Form)Rig.Get(On.Main, "F2")).Visible));
+            System.Threading.Thread.Sleep(3000);
+            Assert.Equal(Before, Count("READ ALL Success."));
+        }
+
+        [Fact]
+        public void SaveFileHoldsTheDeviceMemory()
+        {
+            string File = Path.GetTempFileName();
+            Ui.OnDialog = Dialog =>
+            {
+                ((TextBox)Rig.Get(Dialog, "textBox1")).Text = File;
+                ((Button)Rig.Get(Dialog, "button2")).PerformClick();
+            };
+            On.Click(On.Main, "button7");
+            Ui.OnDialog = Dialog => Dialog.Close();
+            byte[] Saved = new byte[0x370E];
+            FunctionClass.ReadFileToMem(ref Saved, File);
+            Assert.Equal(Ups.Read(0xE149), Privinix.JbusTool.Jbus_GetWord(Saved, 0x149 * 2));
+
+        }
+    }
+
+    /// <summary>
+    /// Calibration and the battery date, each on a Form1 of its own.
+    /// </summary>
+    public class FreshFormJobTests : IClassFixture<Online>
+    {
+        readonly Online On;
+        readonly Device Ups;
+        readonly Rig Ui;
+
+        public FreshFormJobTests(Online Fixture)
+        {
+            On = Fixture;
+            Ups = On.Ups;
+            Ui = On.Ui;
+        }
+
+        void Wait(Func<bool> Condition)
+        {
+            Assert.True(Rig.Until(Condition, 30000));
+        }
+
+        [Fact]
+        public void WriteAllSendsTheSettingsBlock()
+        {
+            WriteStringBox Company = On.Row<WriteStringBox>("UPSStatus", 0xE122);
+            Ui.Run(() => ((TextBox)Rig.Get(Company, "textBox1")).Text = "ACME");
+            On.Click(On.Main, "button17");
+            Wait(() => Ups.Read(0xE122) == 0x4143 && Ups.Read(0xE123) == 0x4D45);
+            Ui.WaitBox("Save EE Data to EEPROM Success.");
+        }
+
+        [Fact]
+        public void CalibrationSendsTheWordsThenTheStep()
+        {
+            WriteButton Step = ((PageAllObj)Rig.Get(On.Main, "Calibration")).ButtonList.First(b => b.MyText == "Calibration");
+            WriteTextBox Output = On.Row<WriteTextBox>("Calibration", 0xE1CF);
+            Ui.Run(() => ((TextBox)Rig.Get(Output, "textBox37")).Text = "230.5");
+            Ui.Run(() => Rig.Call(On.Main, "ButtonWriteClickEventCallBack", Step));
+            Wait(() => Ups.Read(0xE1CB) == 1 && Ups.Read(0xE1CF) == 2305);
+        }
+
+        [Fact]
+        public void BatteryDateIsHiddenAfterExpiryAndWritesBehindIt()
+        {
+            Assert.False(Ui.Run(() => ((Button)Rig.Get(On.Main, "InToBatterySettingButton")).Visible));
+            YearMonthDay Date = ((PageAllObj)Rig.Get(typeof(Form1), "BatteryStatus")).YearMonthDayList.First();
+            Ui.Run(() => Rig.Call(On.Main, "InToBatterySettingButton_Click", null, EventArgs.Empty));
+            Assert.True(Ui.Run(() => Date.Enabled));
+            On.Click(Date, "button8");
+            Wait(() => Ups.Read(57848) == 29591 && Ups.Read(57849) == 34368);
+            Assert.Equal(int.Parse(Date.Year_Value()), Ups.Read(57769));
+            Assert.Equal(int.Parse(Date.Month_Value()) * 100 + int.Parse(Date.Day_Value()), Ups.Read(57770));
+        }
+    }
+
+    public class ViewerJobTests
+    {
+        [Fact]
+        public void ViewerShowsTheFileValuesWithoutADevice()
+        {
+            string File = Path.GetTempFileName();
+            byte[] Saved = new byte[0x370E];
+            Privinix.JbusTool.Jbus_SetWord(Saved, 0x149 * 2, 17);
+            FunctionClass.SaveMemToFile(Saved, File);
+            using (Rig Ui = new Rig())
+            {
+                Ui.Run(() => new Form1("AS1E", File).Show());
+                Ui.WaitBox("READ ALL Success.");
+                WriteTextBox Batteries = ((PageAllObj)Rig.Get(typeof(Form1), "BatteryStatus")).TextList.First(x => x.MyAdress == 0xE149);
+                Assert.Equal("17", Ui.Run(() => Batteries.Value()));
+            }
+        }
+    }
+}
