@@ -98,11 +98,7 @@ namespace UPS_Ssetting_Tool.Tests
         static Rig()
         {
             foreach (string Name in new[] { "Page", "WorkMode.jmc" })
-            {
-                string Target = Path.Combine(Application.StartupPath, Name);
-                if (!File.Exists(Target) && !Directory.Exists(Target))
-                    Process.Start("ln", "-s " + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Name) + " " + Target).WaitForExit();
-            }
+                Process.Start("ln", "-sfn " + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Name) + " " + Path.Combine(Application.StartupPath, Name)).WaitForExit();
         }
 
         public Rig()
