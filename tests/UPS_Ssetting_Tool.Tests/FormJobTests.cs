@@ -12,7 +12,7 @@ namespace UPS_Ssetting_Tool.Tests
     public sealed class Online : IDisposable
     {
         public readonly Device Ups = new Device("ares.csv", "AS1E012001");
-        public readonly Rig Ui = new Rig();
+        public readonly Rig Ui = Rig.Start();
         public readonly Form1 Main;
 
         public Online()
@@ -26,9 +26,17 @@ namespace UPS_Ssetting_Tool.Tests
             return ((PageAllObj)Rig.Get(Main, Page)).ControlList.OfType<T>().First(x => x.MyAdress == Register);
         }
 
+        /// <summary>
+        /// Waits until the window is given back and no message is open, as a user would before the next step.
+        /// </summary>
+        public void Idle()
+        {
+            Rig.Until(() => Ui.Run(() => Main.Enabled && !Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")), 30000);
+        }
+
         public void Click(object Owner, string ButtonName)
         {
-            Rig.Until(() => Ui.Run(() => Main.Enabled), 30000);
+            Idle();
             Ui.Run(() =>
             {
                 Button Target = (Button)Rig.Get(Owner, ButtonName);
@@ -57,6 +65,7 @@ namespace UPS_Ssetting_Tool.Tests
             On = Fixture;
             Ups = On.Ups;
             Ui = On.Ui;
+            On.Idle();
         }
 
         int Count(string Text)
@@ -188,6 +197,7 @@ namespace UPS_Ssetting_Tool.Tests
             On = Fixture;
             Ups = On.Ups;
             Ui = On.Ui;
+            On.Idle();
         }
 
         void Wait(Func<bool> Condition)
@@ -238,12 +248,12 @@ namespace UPS_Ssetting_Tool.Tests
             byte[] Saved = new byte[0x370E];
             Privinix.JbusTool.Jbus_SetWord(Saved, 0x149 * 2, 17);
             FunctionClass.SaveMemToFile(Saved, File);
-            using (Rig Ui = new Rig())
+            using (Rig Ui = Rig.Start())
             {
                 Ui.Run(() => new Form1("AS1E", File).Show());
                 Ui.WaitBox("READ ALL Success.");
                 WriteTextBox Batteries = ((PageAllObj)Rig.Get(typeof(Form1), "BatteryStatus")).TextList.First(x => x.MyAdress == 0xE149);
-                Assert.Equal("17", Ui.Run(() => Batteries.Value()));
+                Assert.True(Rig.Until(() => Ui.Run(() => Batteries.Value()) == "17", 10000));
             }
         }
     }

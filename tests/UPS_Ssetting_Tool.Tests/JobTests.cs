@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -14,26 +13,19 @@ namespace UPS_Ssetting_Tool.Tests
         [Fact]
         public void LicenceCheckStopsTheStart()
         {
-            Rig Watch = null;
-            Thread Start = new Thread(() =>
+            using (Rig Ui = Rig.Start())
             {
-                Watch = new Rig();
-                Rig.StartCloser(Watch);
-                typeof(Form4).Assembly.EntryPoint.Invoke(null, null);
-            });
-            Start.SetApartmentState(ApartmentState.STA);
-            Start.Start();
-            Assert.True(Start.Join(30000));
-            Watch.Dispose();
-            Assert.Equal(new[] { "License is invalid or expired!" }, Watch.Boxes);
-            Assert.Empty(Application.OpenForms.OfType<Form4>());
+                Ui.Run(() => typeof(Form4).Assembly.EntryPoint.Invoke(null, null));
+                Assert.Equal(new[] { "License is invalid or expired!" }, Ui.Boxes);
+                Assert.Empty(Ui.Run(() => Application.OpenForms.OfType<Form4>().ToList()));
+            }
         }
 
         [Fact]
         public void PortListHoldsUsbAndTheDevicePort()
         {
             using (Device Ups = new Device("ares.csv", "AS1E0123"))
-            using (Rig Ui = new Rig())
+            using (Rig Ui = Rig.Start())
             {
                 ComboBox Ports = Ui.Run(() => { Form4 F = new Form4(); F.Show(); return (ComboBox)Rig.Get(F, "comboBox1"); });
                 Assert.Equal("USB", Ports.Items[0]);
@@ -61,7 +53,7 @@ namespace UPS_Ssetting_Tool.Tests
         public void UsbIdentifiesTheFamilyFromTheVersion(string Version, int Machine)
         {
             using (new Device("ares.csv", Version))
-            using (Rig Ui = new Rig())
+            using (Rig Ui = Rig.Start())
             {
                 Form4 F = Identify(Ui, "USB");
                 Assert.Equal(Machine, F.MachineSelectIndex);
@@ -73,7 +65,7 @@ namespace UPS_Ssetting_Tool.Tests
         public void SerialTriesBaudRatesUntilTheDeviceAnswers()
         {
             using (Device Ups = new Device("ares.csv", "AS1E0123", 9600))
-            using (Rig Ui = new Rig())
+            using (Rig Ui = Rig.Start())
             {
                 Form4 F = Identify(Ui, Ups.Tty);
                 Assert.Equal(2, F.MachineSelectIndex);
@@ -86,7 +78,7 @@ namespace UPS_Ssetting_Tool.Tests
         public void ConnectionFailuresAreReported()
         {
             using (Device Silent = new Device("ares.csv", "AS1E0123", 57600))
-            using (Rig Ui = new Rig())
+            using (Rig Ui = Rig.Start())
             {
                 Identify(Ui, Silent.Tty);
                 Environment.SetEnvironmentVariable("UPS_DEVICE_PORT", "1");

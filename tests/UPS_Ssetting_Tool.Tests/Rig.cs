@@ -101,14 +101,21 @@ namespace UPS_Ssetting_Tool.Tests
                 Process.Start("ln", "-sfn " + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Name) + " " + Path.Combine(Application.StartupPath, Name)).WaitForExit();
         }
 
-        public Rig()
+        /// <summary>
+        /// The one UI thread of the tests: Mono's X11 driver is not safe with controls on several threads.
+        /// </summary>
+        public static readonly Rig Shared = new Rig();
+
+        Rig()
         {
             ManualResetEvent Ready = new ManualResetEvent(false);
             UiThread = new Thread(() =>
             {
                 Marshal = new Control();
                 Marshal.CreateControl();
-                StartCloser(this);
+                System.Windows.Forms.Timer Closer = new System.Windows.Forms.Timer { Interval = 100 };
+                Closer.Tick += (s, e) => CloseDialogs();
+                Closer.Start();
                 Ready.Set();
                 Application.Run();
             });
@@ -119,27 +126,31 @@ namespace UPS_Ssetting_Tool.Tests
         }
 
         /// <summary>
-        /// On the calling UI thread: close each message box (first button), hand other dialogs to OnDialog.
+        /// The shared UI thread for one test, its message list empty and dialogs closed unless the test says otherwise.
         /// </summary>
-        public static void StartCloser(Rig Owner)
+        public static Rig Start()
         {
-            System.Windows.Forms.Timer Closer = new System.Windows.Forms.Timer { Interval = 100 };
-            Closer.Tick += (s, e) =>
+            Shared.OnDialog = Dialog => Dialog.Close();
+            lock (Shared.Boxes) Shared.Boxes.Clear();
+            return Shared;
+        }
+
+        /// <summary>
+        /// Closes each message box (first button), keeping its text, and hands other dialogs to OnDialog.
+        /// </summary>
+        void CloseDialogs()
+        {
+            foreach (Form Open in Application.OpenForms.Cast<Form>().ToList())
             {
-                foreach (Form Open in Application.OpenForms.Cast<Form>().ToList())
+                if (Open.GetType().Name == "MessageBoxForm" && Open.Visible)
                 {
-                    if (Open.InvokeRequired) continue;
-                    if (Open.GetType().Name == "MessageBoxForm" && Open.Visible)
-                    {
-                        lock (Owner.Boxes)
-                            Owner.Boxes.Add((string)Open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Open));
-                        Open.Controls.OfType<Button>().First().PerformClick();
-                    }
-                    else if (Open.Modal && !(Open is Form2))
-                        Owner.OnDialog(Open);
+                    lock (Boxes)
+                        Boxes.Add((string)Open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Open));
+                    Open.Controls.OfType<Button>().First().PerformClick();
                 }
-            };
-            Closer.Start();
+                else if (Open.Modal && !(Open is Form2))
+                    OnDialog(Open);
+            }
         }
 
         public T Run<T>(Func<T> Work)
@@ -206,9 +217,14 @@ namespace UPS_Ssetting_Tool.Tests
             return Main;
         }
 
+        /// <summary>
+        /// Closes the forms once no message box is open, so no worker is left waiting on this thread.
+        /// </summary>
         public void Dispose()
         {
-            Run(() => { foreach (Form Open in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToList()) Open.Close(); Application.ExitThread(); });
+            Until(() => Run(() => !Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")), 30000);
+            Thread.Sleep(500);
+            Run(() => { foreach (Form Open in Application.OpenForms.Cast<Form>().ToList()) Open.Close(); });
         }
     }
 }

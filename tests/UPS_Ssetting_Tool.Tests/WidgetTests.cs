@@ -9,15 +9,10 @@ using Xunit;
 
 namespace UPS_Ssetting_Tool.Tests
 {
-    // This collection closes its own message boxes; it runs after the parallel collections, so no other UI runs meanwhile.
-    [CollectionDefinition("Message boxes", DisableParallelization = true)]
-    public class MessageBoxCollection { }
-
     /// <summary>
     /// The page rows: what ShowData shows for the device's words, the words DataInJbus writes for it,
     /// the refusals and the key-table rule. Images are written "E147=0064 E148=1" (register=hex word).
     /// </summary>
-    [Collection("Message boxes")]
     public class WidgetTests
     {
         // A member by name, private ones too: a field's value, or a method's result.
@@ -86,34 +81,13 @@ namespace UPS_Ssetting_Tool.Tests
             return Row;
         }
 
-        // Runs a write that must be refused and returns the texts of the message boxes it showed; each box of this
-        // thread is read and closed as soon as this thread's loop is idle (a timer in case it is not).
+        // Runs a write that must be refused and returns the texts of the message boxes it showed (the shared UI thread closes them).
         static string Refused(Func<byte[], bool> Write, byte[] Mem)
         {
-            List<string> Texts = new List<string>();
-            EventHandler Closer = (s, e) =>
-            {
-                foreach (Form Box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible && !f.InvokeRequired).ToList())
-                {
-                    Texts.Add((string)Priv(Box, "msgbox_text"));
-                    Box.Close();
-                }
-            };
-            using (Timer Tick = new Timer { Interval = 50 })
-            {
-                Tick.Tick += Closer;
-                Tick.Start();
-                Application.Idle += Closer;
-                try
-                {
-                    Assert.False(Write(Mem));
-                }
-                finally
-                {
-                    Application.Idle -= Closer;
-                }
-            }
-            return string.Join(" | ", Texts);
+            Rig Ui = Rig.Start();
+            Assert.False(Write(Mem));
+            lock (Ui.Boxes)
+                return string.Join(" | ", Ui.Boxes);
         }
 
         [Theory]
@@ -149,16 +123,19 @@ namespace UPS_Ssetting_Tool.Tests
         public void RowShowsTheDeviceWordsAndWritesThem(string Kind, string Registers, int Len, int Rate, double Min, double Max, string Options,
             string Device, string Shown, string Written = null)
         {
-            FatherObj Row = Make(Kind, Registers, Len, Rate, Min, Max, Options);
-            if (Device != null)
+            Rig.Shared.Run(() =>
             {
-                Priv(Row, "ShowData", Image(Device));
-                Assert.Equal("Row\t" + Shown, Row.GetType().GetMethod("GetValue", Type.EmptyTypes) != null ? Priv(Row, "GetValue") : "Row\t" + Kids<ComboBox>(Row)[0].Text);
-            }
-            // into an image where the row's words hold other bits, beside words of other rows: only the row's words/bits change
-            byte[] Mem = Image(Others);
-            Assert.True(Row.DataInJbus(Mem));
-            Assert.Equal(Image(Others + " " + (Written ?? Device)), Mem);
+                FatherObj Row = Make(Kind, Registers, Len, Rate, Min, Max, Options);
+                if (Device != null)
+                {
+                    Priv(Row, "ShowData", Image(Device));
+                    Assert.Equal("Row\t" + Shown, Row.GetType().GetMethod("GetValue", Type.EmptyTypes) != null ? Priv(Row, "GetValue") : "Row\t" + Kids<ComboBox>(Row)[0].Text);
+                }
+                // into an image where the row's words hold other bits, beside words of other rows: only the row's words/bits change
+                byte[] Mem = Image(Others);
+                Assert.True(Row.DataInJbus(Mem));
+                Assert.Equal(Image(Others + " " + (Written ?? Device)), Mem);
+            });
         }
 
         const string Others = "E16E=F0 E155=8001 E17F=8000 E1E6=8001 E139=5858 E13A=5858 E13B=5858";
@@ -171,35 +148,41 @@ namespace UPS_Ssetting_Tool.Tests
         [InlineData("DryContactIOPutObj", "E307", 1, "E307=1", "1")]
         public void DryContactRowsKeepWhatTheyWriteForTheReadBackCompare(string Kind, string Register, int Max, string Device, string Shown)
         {
-            int[] Relays = (int[])DryContactRealyObj.DryCard_WriteValue_Temp.Clone(), Inputs = (int[])DryContactIOPutObj.DryCard_IO_WriteValue_Temp.Clone();
-            try
+            Rig.Shared.Run(() =>
             {
-                FatherObj Row = Make(Kind, Register, 1, 1, 0, Max, "");
-                Priv(Row, "ShowData", Image(Device));
-                Assert.Equal("Row\t" + Shown, Priv(Row, "GetValue"));
-                byte[] Mem = Image("");
-                Assert.True(Row.DataInJbus(Mem));
-                Assert.Equal(Image(Device), Mem);
-                int[] Kept = Row is DryContactRealyObj ? DryContactRealyObj.DryCard_WriteValue_Temp : DryContactIOPutObj.DryCard_IO_WriteValue_Temp;
-                Assert.Equal(int.Parse(Shown), Kept[Row.MyAdress - 0xE300]);
-            }
-            finally
-            {
-                Array.Copy(Relays, DryContactRealyObj.DryCard_WriteValue_Temp, Relays.Length);
-                Array.Copy(Inputs, DryContactIOPutObj.DryCard_IO_WriteValue_Temp, Inputs.Length);
-            }
+                int[] Relays = (int[])DryContactRealyObj.DryCard_WriteValue_Temp.Clone(), Inputs = (int[])DryContactIOPutObj.DryCard_IO_WriteValue_Temp.Clone();
+                try
+                {
+                    FatherObj Row = Make(Kind, Register, 1, 1, 0, Max, "");
+                    Priv(Row, "ShowData", Image(Device));
+                    Assert.Equal("Row\t" + Shown, Priv(Row, "GetValue"));
+                    byte[] Mem = Image("");
+                    Assert.True(Row.DataInJbus(Mem));
+                    Assert.Equal(Image(Device), Mem);
+                    int[] Kept = Row is DryContactRealyObj ? DryContactRealyObj.DryCard_WriteValue_Temp : DryContactIOPutObj.DryCard_IO_WriteValue_Temp;
+                    Assert.Equal(int.Parse(Shown), Kept[Row.MyAdress - 0xE300]);
+                }
+                finally
+                {
+                    Array.Copy(Relays, DryContactRealyObj.DryCard_WriteValue_Temp, Relays.Length);
+                    Array.Copy(Inputs, DryContactIOPutObj.DryCard_IO_WriteValue_Temp, Inputs.Length);
+                }
+            });
         }
 
         [Fact]
         public void WriteCheckBoxShowsBitNInBoxN()
         {
-            WriteCheckBox Check = (WriteCheckBox)Make("WriteCheckBox", "E153", 1, 1, 0, 65535, "");
-            Check.ShowData(Image("E153=8005"));
-            Assert.Equal(new[] { 0, 2, 15 }, Enumerable.Range(0, 16).Where(i => Check.CheckArray[i].Checked));
-            Check.CheckArray[0].Checked = false;
-            byte[] Mem = Image("");
-            Assert.True(Check.DataInJbus(Mem));
-            Assert.Equal(Image("E153=8004"), Mem);
+            Rig.Shared.Run(() =>
+            {
+                WriteCheckBox Check = (WriteCheckBox)Make("WriteCheckBox", "E153", 1, 1, 0, 65535, "");
+                Check.ShowData(Image("E153=8005"));
+                Assert.Equal(new[] { 0, 2, 15 }, Enumerable.Range(0, 16).Where(i => Check.CheckArray[i].Checked));
+                Check.CheckArray[0].Checked = false;
+                byte[] Mem = Image("");
+                Assert.True(Check.DataInJbus(Mem));
+                Assert.Equal(Image("E153=8004"), Mem);
+            });
         }
 
         [Theory]
@@ -218,27 +201,33 @@ namespace UPS_Ssetting_Tool.Tests
         public void RowRefusesBadInputWithAMessageAndWritesNothing(string Kind, string Registers, int Rate, double Min, double Max, string Options,
             string Device, string Typed, string Message)
         {
-            FatherObj Row = Make(Kind, Registers, 1, Rate, Min, Max, Options);
-            Priv(Row, "ShowData", Image(Device));
-            if (Typed != null) Kids<TextBox>(Row)[0].Text = Typed;
-            byte[] Mem = Image("");
-            Assert.Contains(Message, Refused(Row.DataInJbus, Mem));
-            Assert.Equal(Image(""), Mem);
+            Rig.Shared.Run(() =>
+            {
+                FatherObj Row = Make(Kind, Registers, 1, Rate, Min, Max, Options);
+                Priv(Row, "ShowData", Image(Device));
+                if (Typed != null) Kids<TextBox>(Row)[0].Text = Typed;
+                byte[] Mem = Image("");
+                Assert.Contains(Message, Refused(Row.DataInJbus, Mem));
+                Assert.Equal(Image(""), Mem);
+            });
         }
 
         [Fact]
         public void PageDataInJbusStopsAtTheFirstRefusal()
         {
-            PageAllObj Page = new PageAllObj();
-            foreach (string Typed in new[] { "5", "x", "7" })
+            Rig.Shared.Run(() =>
             {
-                FatherObj Box = Make("WriteTextBox", (0xE147 + Page.ControlList.Count).ToString("X"), 1, 1, 0, 100, "");
-                Kids<TextBox>(Box).Single().Text = Typed;
-                Page.ControlList.Add(Box);
-            }
-            byte[] Mem = Image("");
-            Assert.Equal("Wrong Value!", Refused(Page.DataInJbus, Mem));
-            Assert.Equal(Image("E147=5"), Mem);
+                PageAllObj Page = new PageAllObj();
+                foreach (string Typed in new[] { "5", "x", "7" })
+                {
+                    FatherObj Box = Make("WriteTextBox", (0xE147 + Page.ControlList.Count).ToString("X"), 1, 1, 0, 100, "");
+                    Kids<TextBox>(Box).Single().Text = Typed;
+                    Page.ControlList.Add(Box);
+                }
+                byte[] Mem = Image("");
+                Assert.Equal("Wrong Value!", Refused(Page.DataInJbus, Mem));
+                Assert.Equal(Image("E147=5"), Mem);
+            });
         }
 
         [Theory]
@@ -269,19 +258,22 @@ namespace UPS_Ssetting_Tool.Tests
         [InlineData("DryContactIOPutObj", 0xE308)]
         public void RowIsShownWhenItsKeyTableBitIsSetAndItsWorkModeIsNotZero(string Kind, int Register)
         {
-            FatherObj Row = Make(Kind, Register.ToString("X"), 1, 1, 0, 0, "");
-            JBUSMemClass WorkModes = new JBUSMemClass();
-            JbusTool.Jbus_SetWord(WorkModes.Mem, (Register - 0xE000) * 2, 1);
-            Row.SetWorkModeShowOut(WorkModes);
-            // key word of register R: F01E + (R - E000) / 16, from E310 on F040 + (R - E310) / 16 (as WriteTextBox.SetShowOut reads it)
-            string Key = (Register >= 0xE310 ? 0xF040 + ((Register - 0xE310) >> 4) : 0xF01E + ((Register - 0xE000) >> 4)).ToString("X") + "=";
-            Func<string, bool> Shown = Word => { Priv(Row, "SetShowOut", Image(Key + Word)); return Row.ShoOut; };
+            Rig.Shared.Run(() =>
+            {
+                FatherObj Row = Make(Kind, Register.ToString("X"), 1, 1, 0, 0, "");
+                JBUSMemClass WorkModes = new JBUSMemClass();
+                JbusTool.Jbus_SetWord(WorkModes.Mem, (Register - 0xE000) * 2, 1);
+                Row.SetWorkModeShowOut(WorkModes);
+                // key word of register R: F01E + (R - E000) / 16, from E310 on F040 + (R - E310) / 16 (as WriteTextBox.SetShowOut reads it)
+                string Key = (Register >= 0xE310 ? 0xF040 + ((Register - 0xE310) >> 4) : 0xF01E + ((Register - 0xE000) >> 4)).ToString("X") + "=";
+                Func<string, bool> Shown = Word => { Priv(Row, "SetShowOut", Image(Key + Word)); return Row.ShoOut; };
 
-            Assert.False(Shown((0xFFFF ^ (1 << (Register & 15))).ToString("X")));
-            Assert.True(Shown((1 << (Register & 15)).ToString("X")));
-            JbusTool.Jbus_SetWord(WorkModes.Mem, (Register - 0xE000) * 2, 0);
-            Row.SetWorkModeShowOut(WorkModes);
-            Assert.False(Shown((1 << (Register & 15)).ToString("X")));
+                Assert.False(Shown((0xFFFF ^ (1 << (Register & 15))).ToString("X")));
+                Assert.True(Shown((1 << (Register & 15)).ToString("X")));
+                JbusTool.Jbus_SetWord(WorkModes.Mem, (Register - 0xE000) * 2, 0);
+                Row.SetWorkModeShowOut(WorkModes);
+                Assert.False(Shown((1 << (Register & 15)).ToString("X")));
+            });
         }
     }
 }
