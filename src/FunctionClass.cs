@@ -91,6 +91,8 @@ namespace UPS_Ssetting_Tool
             int TempStart = 0;
             bool[] TempBool = new bool[16];
             TempI = (MyAdress >> 4) - 3586 + 32;
+            if (MyAdress >= 0xE310)   // R02 working mode extension, as WriteTextBox.SetShowOut reads it
+                TempI = (MyAdress >> 4) - 0xE31 + 64;
             TempStart = (MyAdress) & 0x0F;
 
             JbusTool.Jbus_WordToBool(Mem, TempI * 2 + 0x2000, ref TempBool);

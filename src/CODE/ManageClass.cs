@@ -1056,7 +1056,7 @@ namespace CODE {
                         IsConnect = true;
                         DataResult = 0;
                     } else if (ReceiveData[1] == 0x83) {
-                        DataResult = ReceiveData[4];
+                        DataResult = ReceiveData[2];
                         ReceiveOK = true;
                         IsConnect = true;
                     }
@@ -1086,9 +1086,9 @@ namespace CODE {
                     if (ReceiveData[1] == 6) {
                         DataResult = 0;
                     } else if (ReceiveData[1] == 0x86) {
-                        DataResult = ReceiveData[5];
+                        DataResult = ReceiveData[2];
                     } else if (ReceiveData[1] == 0x83) {
-                        DataResult = ReceiveData[5];
+                        DataResult = ReceiveData[2];
                     } else {
                         DataResult = -1;
                     }

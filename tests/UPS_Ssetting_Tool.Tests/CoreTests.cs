@@ -82,13 +82,11 @@ namespace UPS_Ssetting_Tool.Tests
         [Theory]
         [InlineData("SendRead", new byte[] { 0xFF, 0x03, 0x04, 0xAA, 0xBB, 0xCC, 0xDD }, true, 0)]
         [InlineData("SendRead", new byte[] { 0xFF, 0x03, 0x04, 0xAA, 0xBB, 0xCC, 0xDE, 0x00, 0x00 }, false, -1)] // bad CRC
-        [InlineData("SendRead", new byte[] { 0xFF, 0x83, 0x01 }, true, 1,
-            Skip = "ManageClass.cs:1059 takes the result from ReplyData[4] (a CRC byte; 0 = success for code 01), not the code in [2]")]
+        [InlineData("SendRead", new byte[] { 0xFF, 0x83, 0x01 }, true, 1)]
         [InlineData("SendWrite", new byte[] { 0xFF, 0x10, 0xE0, 0x90, 0x00, 0x02 }, true, 0)]
         [InlineData("SendWrite", new byte[] { 0xFF, 0x90, 0x02 }, true, -1)]
         [InlineData("SendWriteOne", new byte[] { 0xFF, 0x06, 0xE0, 0x90, 0x00, 0x01 }, true, 0)]
-        [InlineData("SendWriteOne", new byte[] { 0xFF, 0x86, 0x02 }, true, 2,
-            Skip = "ManageClass.cs:1089 reads ReplyData[5] of the 5-byte exception reply: IndexOutOfRangeException")]
+        [InlineData("SendWriteOne", new byte[] { 0xFF, 0x86, 0x02 }, true, 2)]
         public void RepliesGiveReceiveOkAndResult(string Stage, byte[] Reply, bool Ok, int Result)
         {
             ManageClass Manage = Queued(Stage, m => m.AddReadDataCommand(0xE090, 2, 0, "read"));
