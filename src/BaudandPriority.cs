@@ -38,22 +38,6 @@ namespace UPS_Ssetting_Tool
         }
 
         /// <summary>
-        /// 判定是否顯示 (KEY TABLE)
-        /// </summary>
-        public void SetShowOut(byte[] Mem)
-        {
-            ShoOut = FunctionClass.GetShowOut(Mem, MyAdress) && WorkModeShowOut;
-        }
-
-        /// <summary>
-        /// (For fake) 判定是否顯示
-        /// </summary>
-        public void SetShowOutForFake(byte[] Mem)
-        {
-            ShoOut = WorkModeShowOut;
-        }
-
-        /// <summary>
         /// 傳入JBUS NETWORK的MEMORY顯示於此物件 (沒有的鮑率序號則不選)
         /// </summary>
         public void ShowData(byte[] JbusMem)

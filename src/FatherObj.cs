@@ -42,6 +42,22 @@ namespace UPS_Ssetting_Tool
         }
 
         /// <summary>
+        /// 判定是否顯示 (KEY TABLE 與工作模式)
+        /// </summary>
+        public void SetShowOut(byte[] Mem)
+        {
+            ShoOut = FunctionClass.GetShowOut(Mem, MyAdress) && WorkModeShowOut;
+        }
+
+        /// <summary>
+        /// (For fake) 只依工作模式判定是否顯示
+        /// </summary>
+        public void SetShowOutForFake(byte[] Mem)
+        {
+            ShoOut = WorkModeShowOut;
+        }
+
+        /// <summary>
         /// 依工作模式表決定是否顯示 (0 = 隱藏)
         /// </summary>
         public void SetWorkModeShowOut(JBUSMemClass JMC)

@@ -53,22 +53,6 @@ namespace UPS_Ssetting_Tool
         }
 
         /// <summary>
-        /// 判定是否顯示 (KEY TABLE)
-        /// </summary>
-        public void SetShowOut(byte[] Mem)
-        {
-            ShoOut = FunctionClass.GetShowOut(Mem, MyAdress) && WorkModeShowOut;
-        }
-
-        /// <summary>
-        /// (For fake) 判定是否顯示
-        /// </summary>
-        public void SetShowOutForFake(byte[] Mem)
-        {
-            ShoOut = WorkModeShowOut;
-        }
-
-        /// <summary>
         /// 傳入JBUS NETWORK的MEMORY顯示於此物件 (不是有效的月日則不選)
         /// </summary>
         public void ShowData(byte[] JbusMem)

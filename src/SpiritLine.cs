@@ -27,7 +27,7 @@ namespace UPS_Ssetting_Tool
         /// <summary>
         /// 沒有暫存器, 只依工作模式顯示
         /// </summary>
-        public void SetShowOut(byte[] Mem)
+        public new void SetShowOut(byte[] Mem)
         {
             ShoOut = WorkModeShowOut;
         }
@@ -35,7 +35,7 @@ namespace UPS_Ssetting_Tool
         /// <summary>
         /// (For fake) 只依工作模式顯示
         /// </summary>
-        public void SetShowOutForFake(byte[] Mem)
+        public new void SetShowOutForFake(byte[] Mem)
         {
             ShoOut = WorkModeShowOut;
         }

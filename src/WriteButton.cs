@@ -33,22 +33,6 @@ namespace UPS_Ssetting_Tool
         }
 
         /// <summary>
-        /// 判定是否顯示 (KEY TABLE)
-        /// </summary>
-        public void SetShowOut(byte[] Mem)
-        {
-            ShoOut = FunctionClass.GetShowOut(Mem, MyAdress) && WorkModeShowOut;
-        }
-
-        /// <summary>
-        /// (For fake) 判定是否顯示
-        /// </summary>
-        public void SetShowOutForFake(byte[] Mem)
-        {
-            ShoOut = WorkModeShowOut;
-        }
-
-        /// <summary>
         /// 將 DefaultValue 數入到Jbus Mem中
         /// </summary>
         public override bool DataInJbus(byte[] JbusMem)

@@ -92,22 +92,6 @@ namespace UPS_Ssetting_Tool
         }
 
         /// <summary>
-        /// 判定是否顯示 (KEY TABLE)
-        /// </summary>
-        public void SetShowOut(byte[] Mem)
-        {
-            ShoOut = FunctionClass.GetShowOut(Mem, MyAdress) && WorkModeShowOut;
-        }
-
-        /// <summary>
-        /// (For fake) 判定是否顯示
-        /// </summary>
-        public void SetShowOutForFake(byte[] Mem)
-        {
-            ShoOut = WorkModeShowOut;
-        }
-
-        /// <summary>
         /// 傳入JBUS NETWORK的MEMORY顯示於此物件 (沒有對應的值則選第一項)
         /// </summary>
         public void ShowData(byte[] JbusMem)

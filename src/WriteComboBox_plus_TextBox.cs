@@ -73,7 +73,7 @@ namespace UPS_Ssetting_Tool
         /// <summary>
         /// 判定是否顯示 (KEY TABLE), 以及兩個輸入框是否列出
         /// </summary>
-        public void SetShowOut(byte[] Mem)
+        public new void SetShowOut(byte[] Mem)
         {
             ShoOut = FunctionClass.GetShowOut(Mem, MyAdress) && WorkModeShowOut;
             SetSubShowOut(Mem);
@@ -82,7 +82,7 @@ namespace UPS_Ssetting_Tool
         /// <summary>
         /// (For fake) 判定是否顯示
         /// </summary>
-        public void SetShowOutForFake(byte[] Mem)
+        public new void SetShowOutForFake(byte[] Mem)
         {
             ShoOut = WorkModeShowOut;
             SetSubShowOut(Mem);
