@@ -181,7 +181,7 @@ namespace UPS_Ssetting_Tool
         }
 
         /// <summary>
-        /// 量測頁: 與 RenewInterface 相同的排列, 含 ShowObj
+        /// 量測頁: 與 RenewInterface 相同的排列, 含 ShowObj (其顯示旗標由 PageAllObj.SetShowOut 設定)
         /// </summary>
         private void RenewMeasureInterface(TabPage InPanel, PageAllObj PageObj)
         {
@@ -190,12 +190,6 @@ namespace UPS_Ssetting_Tool
             InPanel.AutoScroll = false;
             foreach (FatherObj cTempObj in PageObj.ControlList)
             {
-                ShowObj Show = cTempObj as ShowObj;
-                if (Show != null && fakeFlag)
-                    Show.SetShowOutForFake(ManagePrivinix.MachineJbusMem);
-                else if (Show != null)
-                    Show.SetShowOut(ManagePrivinix.MachineJbusMem);
-
                 InPanel.Controls.Remove(cTempObj);
                 cTempObj.Visible = cTempObj.ShoOut;
                 if (cTempObj.Visible)
@@ -224,7 +218,6 @@ namespace UPS_Ssetting_Tool
         {
             if (!ManagePrivinix.ReadedKeyTable) return;
             Measurement.JbusMenToObjData(ManagePrivinix.MachineJbusMem);
-            UpdateValueTPage1();
         }
 
         #endregion
