@@ -414,6 +414,7 @@ namespace UPS_Ssetting_Tool
 
         private void InToWorkMode(String Message)
         {
+            if (this.InvokeRequired) { this.Invoke(new Action<String>(InToWorkMode), Message); return; }
             F2.StartPosition = FormStartPosition.CenterScreen;
             F2.SetMessage(Message);
             F2.Setprogress(0);

@@ -9,16 +9,19 @@ namespace UPS_Ssetting_Tool.Tests
     /// <summary>
     /// Form1 connected over USB to an ARES device stand-in, after its first read.
     /// </summary>
-    public sealed class Online : IDisposable
+    public class Online : IDisposable
     {
-        public readonly Device Ups = new Device("ares.csv", "AS1E012001");
+        public readonly Device Ups;
         public readonly Rig Ui = Rig.Start();
         public readonly Form1 Main;
 
-        public Online()
+        public Online() : this("ares.csv", "AS1E012001", 2, "READ ALL Success.") { }
+
+        protected Online(string Image, string Version, int Machine, string FirstBox)
         {
-            Form4.FirmWare_Version = "AS1E012001";
-            Main = Ui.Connect(2, "USB");
+            Ups = new Device(Image, Version);
+            Form4.FirmWare_Version = Version;
+            Main = Ui.Connect(Machine, "USB", FirstBox);
         }
 
         public T Row<T>(string Page, int Register) where T : FatherObj
@@ -133,6 +136,31 @@ namespace UPS_Ssetting_Tool.Tests
         }
 
         [Fact]
+        public void ResetKeepingTheAdcValuesWritesThemBack()
+        {
+            int Saved = Ui.Run(() => Privinix.JbusTool.Jbus_GetWord(((CODE.ManageClass)Rig.Get(On.Main, "ManagePrivinix")).MachineJbusMem, 0xC4 * 2));
+            int Before = Count("READ ALL Success.");
+            Ups.Write(0xE1C7, 0);
+            On.Click(On.Main, "button16");
+            Ups.Write(0xE0C4, Saved + 1);
+            Wait(() => Count("READ ALL Success.") == Before + 1);
+            Assert.Equal(1, Ups.Read(0xE1C7));
+            Assert.Equal(Saved, Ups.Read(0xE0C4));
+        }
+
+        [Fact]
+        public void OutletControlSetsTheChosenBitAndKeepsTheOther()
+        {
+            OutLet_setting_Group Group = ((PageAllObj)Rig.Get(On.Main, "OutLetRelay_1")).OutLet_Group_Object.First();
+            int Before = Count("ReadData Success.");
+            Ups.Write(0xE1E6, 2);
+            Ui.Run(() => ((ComboBox)Rig.Get(Group, "comboBox1")).SelectedIndex = 0);
+            On.Click(Group, "button1");
+            Wait(() => Count("ReadData Success.") == Before + 1);
+            Assert.Equal(3, Ups.Read(0xE1E6));
+        }
+
+        [Fact]
         public void DefaultsAreShownWithoutSending()
         {
             WriteTextBox Delay = On.Row<WriteTextBox>("UPSStatus", 0xE171);
@@ -226,6 +254,16 @@ namespace UPS_Ssetting_Tool.Tests
         }
 
         [Fact]
+        public void AresLeakageCalibrationWritesTheReadValueBack()
+        {
+            WriteButton Leakage = ((PageAllObj)Rig.Get(On.Main, "Calibration")).ButtonList.First(b => b.MyAdress == 0xE0A2);
+            Ups.Write(0xE0A2, 2061);
+            Ups.Write(0xE1C8, 0);
+            On.Click(Leakage, "button8");
+            Wait(() => Ups.Read(0xE0C2) == 2061 && Ups.Read(0xE1C8) == 1);
+        }
+
+        [Fact]
         public void BatteryDateIsHiddenAfterExpiryAndWritesBehindIt()
         {
             Assert.False(Ui.Run(() => ((Button)Rig.Get(On.Main, "InToBatterySettingButton")).Visible));
@@ -236,6 +274,34 @@ namespace UPS_Ssetting_Tool.Tests
             Wait(() => Ups.Read(57848) == 29591 && Ups.Read(57849) == 34368);
             Assert.Equal(int.Parse(Date.Year_Value()), Ups.Read(57769));
             Assert.Equal(int.Parse(Date.Month_Value()) * 100 + int.Parse(Date.Day_Value()), Ups.Read(57770));
+        }
+    }
+
+    public sealed class DryCardOnline : Online
+    {
+        public DryCardOnline() : base("drycard.csv", "DC00012001", 1, " Success.") { }
+    }
+
+    public class DryCardJobTests : IClassFixture<DryCardOnline>
+    {
+        readonly DryCardOnline On;
+
+        public DryCardJobTests(DryCardOnline Fixture)
+        {
+            On = Fixture;
+            On.Idle();
+        }
+
+        [Fact]
+        public void WriteAllIsReadBackAndCompared()
+        {
+            DryContactRealyObj Relay = On.Row<DryContactRealyObj>("Dry_Contract", 0xE300);
+            int Before;
+            lock (On.Ui.Boxes) Before = On.Ui.Boxes.Count(b => b == " Success.");
+            On.Ui.Run(() => ((ComboBox)Rig.Get(Relay, "comboBox1")).SelectedIndex = 4);
+            On.Click(On.Main, "button9");
+            Assert.True(Rig.Until(() => { lock (On.Ui.Boxes) return On.Ui.Boxes.Count(b => b == " Success.") == Before + 1; }, 30000));
+            Assert.Equal(5, On.Ups.Read(0xE300));
         }
     }
 

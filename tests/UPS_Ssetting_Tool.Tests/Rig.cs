@@ -208,12 +208,12 @@ namespace UPS_Ssetting_Tool.Tests
         }
 
         /// <summary>
-        /// Form1 on the device, connected on Port, after "READ ALL Success.".
+        /// Form1 on the device, connected on Port, after its first read's message.
         /// </summary>
-        public Form1 Connect(int Machine, string Port)
+        public Form1 Connect(int Machine, string Port, string FirstBox)
         {
             Form1 Main = Run(() => { Form1 F = new Form1(Machine, Port); F.Show(); return F; });
-            WaitBox("READ ALL Success.");
+            WaitBox(FirstBox);
             return Main;
         }
 
