@@ -191,6 +191,9 @@ namespace UPS_Ssetting_Tool.Tests
             Assert.True(Ui.Run(() => On.Main.Enabled && !((Form)Rig.Get(On.Main, "F2")).Visible));
             System.Threading.Thread.Sleep(3000);
             Assert.Equal(Before, Count("READ ALL Success."));
+            // When the key-table read was already under way, its answer starts the read-all and takes the
+            // window again; the user presses Cancel once more.
+            Ui.Run(() => { if (!On.Main.Enabled) Rig.Call(Rig.Get(On.Main, "F2"), "button1_Click", null, EventArgs.Empty); });
         }
 
         [Fact]
@@ -253,14 +256,20 @@ namespace UPS_Ssetting_Tool.Tests
             Wait(() => Ups.Read(0xE1CB) == 1 && Ups.Read(0xE1CF) == 2305);
         }
 
-        [Fact]
-        public void AresLeakageCalibrationWritesTheReadValueBack()
+        /// <summary>
+        /// ARES: the button reads 57506 and writes the value to 57538, then its own flag
+        /// (leakage: 57800 save, enter calibration: 57802).
+        /// </summary>
+        [Theory]
+        [InlineData(0xE0A2, 0xE1C8)]
+        [InlineData(0xE1CA, 0xE1CA)]
+        public void AresCalibrationButtonsWriteTheReadValueBack(int Button, int Flag)
         {
-            WriteButton Leakage = ((PageAllObj)Rig.Get(On.Main, "Calibration")).ButtonList.First(b => b.MyAdress == 0xE0A2);
-            Ups.Write(0xE0A2, 2061);
-            Ups.Write(0xE1C8, 0);
-            On.Click(Leakage, "button8");
-            Wait(() => Ups.Read(0xE0C2) == 2061 && Ups.Read(0xE1C8) == 1);
+            WriteButton Target = ((PageAllObj)Rig.Get(On.Main, "Calibration")).ButtonList.First(b => b.MyAdress == Button);
+            Ups.Write(0xE0A2, 2000 + Button % 100);
+            Ups.Write(Flag, 0);
+            On.Click(Target, "button8");
+            Wait(() => Ups.Read(0xE0C2) == 2000 + Button % 100 && Ups.Read(Flag) == 1);
         }
 
         [Fact]
@@ -302,6 +311,19 @@ namespace UPS_Ssetting_Tool.Tests
             On.Click(On.Main, "button9");
             Assert.True(Rig.Until(() => { lock (On.Ui.Boxes) return On.Ui.Boxes.Count(b => b == " Success.") == Before + 1; }, 30000));
             Assert.Equal(5, On.Ups.Read(0xE300));
+        }
+
+        [Fact]
+        public void DefaultsComeBackAfterTheQuestionWithoutSending()
+        {
+            DryContactRealyObj Relay = On.Row<DryContactRealyObj>("Dry_Contract", 0xE301);
+            int Before = On.Ups.Read(0xE301);
+            On.Ui.Run(() => ((ComboBox)Rig.Get(Relay, "comboBox1")).SelectedIndex = 9);
+            On.Click(On.Main, "button20");
+            On.Ui.WaitBox("Reset parameters to default on software screen");
+            Assert.Equal(1, On.Ui.Run(() => ((ComboBox)Rig.Get(Relay, "comboBox1")).SelectedIndex));
+            System.Threading.Thread.Sleep(1000);
+            Assert.Equal(Before, On.Ups.Read(0xE301));
         }
     }
 
