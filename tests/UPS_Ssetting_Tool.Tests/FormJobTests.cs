@@ -192,8 +192,12 @@ namespace UPS_Ssetting_Tool.Tests
             System.Threading.Thread.Sleep(3000);
             Assert.Equal(Before, Count("READ ALL Success."));
             // When the key-table read was already under way, its answer starts the read-all and takes the
-            // window again; the user presses Cancel once more.
-            Ui.Run(() => { if (!On.Main.Enabled) Rig.Call(Rig.Get(On.Main, "F2"), "button1_Click", null, EventArgs.Empty); });
+            // window again; the user presses Cancel once more and waits for the queue to be emptied.
+            if (!Ui.Run(() => On.Main.Enabled))
+            {
+                Ui.Run(() => Rig.Call(Rig.Get(On.Main, "F2"), "button1_Click", null, EventArgs.Empty));
+                System.Threading.Thread.Sleep(1000);
+            }
         }
 
         [Fact]
