@@ -78,6 +78,7 @@ namespace UPS_Ssetting_Tool.Tests
         {
             Proc.Kill();
             Proc.WaitForExit();
+            File.Delete(Tty);
         }
     }
 
