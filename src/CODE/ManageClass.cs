@@ -30,7 +30,7 @@ namespace CODE {
             if (UPS_Ssetting_Tool.Form4.FirmWare_Version.Contains("MS6") && this.ConnectSetting.Equals("USB")) {
                 num = 0x20;
             }
-            while (true) {
+            lock (this.CommandStack) while (true) {
                 if (InCommand.Len > num) {
                     CommandClass item = InCommand.Clone();
                     item.Len = num;
@@ -302,7 +302,7 @@ namespace CODE {
                     return;
 
                 case "CheckUserCommand":
-                    if (this.CommandStack.Count != 0) {
+                    lock (this.CommandStack) if (this.CommandStack.Count != 0) {
                         if (this.CommandStack[0].Kind == CommandKind.ReadCommand) {
                             this.Stage = "SendRead";
                         } else if (this.CommandStack[0].Kind == CommandKind.Write0x10Command) {
@@ -690,7 +690,7 @@ namespace CODE {
                     return;
 
                 case "CheckUserCommand":
-                    if (this.CommandStack.Count != 0) {
+                    lock (this.CommandStack) if (this.CommandStack.Count != 0) {
                         if (this.CommandStack[0].Kind == CommandKind.ReadCommand) {
                             this.Stage = "SendRead";
                         } else if (this.CommandStack[0].Kind == CommandKind.Write0x10Command) {
@@ -1117,7 +1117,7 @@ namespace CODE {
         }
 
         private bool UserConnecting() {
-            if (this.CommandStack.Count > 0) {
+            lock (this.CommandStack) if (this.CommandStack.Count > 0) {
                 return (this.CommandStack[0].Kind == CommandKind.RS232Connect) || (this.CommandStack[0].Kind == CommandKind.USBConnect);
             }
             return false;
