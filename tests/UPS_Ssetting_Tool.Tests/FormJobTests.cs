@@ -37,6 +37,11 @@ namespace UPS_Ssetting_Tool.Tests
             Rig.Until(() => Ui.Run(() => Main.Enabled && !Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")), 30000);
         }
 
+        public void Wait(Func<bool> Condition)
+        {
+            Assert.True(Rig.Until(Condition, 30000));
+        }
+
         public void Click(object Owner, string ButtonName)
         {
             Idle();
@@ -71,16 +76,6 @@ namespace UPS_Ssetting_Tool.Tests
             On.Idle();
         }
 
-        int Count(string Text)
-        {
-            lock (Ui.Boxes) return Ui.Boxes.Count(b => b == Text);
-        }
-
-        void Wait(Func<bool> Condition)
-        {
-            Assert.True(Rig.Until(Condition, 30000));
-        }
-
         [Fact]
         public void ReadShowsTheEnabledPagesWithTheDeviceValues()
         {
@@ -96,7 +91,7 @@ namespace UPS_Ssetting_Tool.Tests
         {
             WriteTextBox Input = On.Row<WriteTextBox>("Measurement", 0xE000);
             Ups.Write(0xE000, 2222);
-            Wait(() => Ui.Run(() => Input.Value()) == "222.2");
+            On.Wait(() => Ui.Run(() => Input.Value()) == "222.2");
         }
 
         [Fact]
@@ -132,18 +127,18 @@ namespace UPS_Ssetting_Tool.Tests
         {
             Ups.Write(0xE1C7, 0);
             On.Click(On.Main, "button21");
-            Wait(() => Ups.Read(0xE1C7) == 3);
+            On.Wait(() => Ups.Read(0xE1C7) == 3);
         }
 
         [Fact]
         public void ResetKeepingTheAdcValuesWritesThemBack()
         {
             int Saved = Ui.Run(() => Privinix.JbusTool.Jbus_GetWord(((CODE.ManageClass)Rig.Get(On.Main, "ManagePrivinix")).MachineJbusMem, 0xC4 * 2));
-            int Before = Count("READ ALL Success.");
+            int Before = Ui.Count("READ ALL Success.");
             Ups.Write(0xE1C7, 0);
             On.Click(On.Main, "button16");
             Ups.Write(0xE0C4, Saved + 1);
-            Wait(() => Count("READ ALL Success.") == Before + 1);
+            On.Wait(() => Ui.Count("READ ALL Success.") == Before + 1);
             Assert.Equal(1, Ups.Read(0xE1C7));
             Assert.Equal(Saved, Ups.Read(0xE0C4));
         }
@@ -152,11 +147,11 @@ namespace UPS_Ssetting_Tool.Tests
         public void OutletControlSetsTheChosenBitAndKeepsTheOther()
         {
             OutLet_setting_Group Group = ((PageAllObj)Rig.Get(On.Main, "OutLetRelay_1")).OutLet_Group_Object.First();
-            int Before = Count("ReadData Success.");
+            int Before = Ui.Count("ReadData Success.");
             Ups.Write(0xE1E6, 2);
             Ui.Run(() => ((ComboBox)Rig.Get(Group, "comboBox1")).SelectedIndex = 0);
             On.Click(Group, "button1");
-            Wait(() => Count("ReadData Success.") == Before + 1);
+            On.Wait(() => Ui.Count("ReadData Success.") == Before + 1);
             Assert.Equal(3, Ups.Read(0xE1E6));
         }
 
@@ -174,15 +169,15 @@ namespace UPS_Ssetting_Tool.Tests
         [Fact]
         public void ReadRegisterReadsAllAgain()
         {
-            int Before = Count("READ ALL Success.");
+            int Before = Ui.Count("READ ALL Success.");
             On.Click(On.Main, "button19");
-            Wait(() => Count("READ ALL Success.") == Before + 1);
+            On.Wait(() => Ui.Count("READ ALL Success.") == Before + 1);
         }
 
         [Fact]
         public void CancelStopsTheQueueAndGivesTheWindowBack()
         {
-            int Before = Count("READ ALL Success.");
+            int Before = Ui.Count("READ ALL Success.");
             Ui.Run(() =>
             {
                 Rig.Call(On.Main, "button5_Click", null, EventArgs.Empty);
@@ -190,7 +185,7 @@ namespace UPS_Ssetting_Tool.Tests
             });
             Assert.True(Ui.Run(() => On.Main.Enabled && !((Form)Rig.Get(On.Main, "F2")).Visible));
             System.Threading.Thread.Sleep(3000);
-            Assert.Equal(Before, Count("READ ALL Success."));
+            Assert.Equal(Before, Ui.Count("READ ALL Success."));
             // When the key-table read was already under way, its answer starts the read-all and takes the
             // window again; the user presses Cancel once more and waits for the queue to be emptied.
             if (!Ui.Run(() => On.Main.Enabled))
@@ -235,18 +230,13 @@ namespace UPS_Ssetting_Tool.Tests
             On.Idle();
         }
 
-        void Wait(Func<bool> Condition)
-        {
-            Assert.True(Rig.Until(Condition, 30000));
-        }
-
         [Fact]
         public void WriteAllSendsTheSettingsBlock()
         {
             WriteStringBox Company = On.Row<WriteStringBox>("UPSStatus", 0xE122);
             Ui.Run(() => ((TextBox)Rig.Get(Company, "textBox1")).Text = "ACME");
             On.Click(On.Main, "button17");
-            Wait(() => Ups.Read(0xE122) == 0x4143 && Ups.Read(0xE123) == 0x4D45);
+            On.Wait(() => Ups.Read(0xE122) == 0x4143 && Ups.Read(0xE123) == 0x4D45);
             Ui.WaitBox("Save EE Data to EEPROM Success.");
         }
 
@@ -257,7 +247,7 @@ namespace UPS_Ssetting_Tool.Tests
             WriteTextBox Output = On.Row<WriteTextBox>("Calibration", 0xE1CF);
             Ui.Run(() => ((TextBox)Rig.Get(Output, "textBox37")).Text = "230.5");
             Ui.Run(() => Rig.Call(On.Main, "ButtonWriteClickEventCallBack", Step));
-            Wait(() => Ups.Read(0xE1CB) == 1 && Ups.Read(0xE1CF) == 2305);
+            On.Wait(() => Ups.Read(0xE1CB) == 1 && Ups.Read(0xE1CF) == 2305);
         }
 
         /// <summary>
@@ -273,7 +263,7 @@ namespace UPS_Ssetting_Tool.Tests
             Ups.Write(0xE0A2, 2000 + Button % 100);
             Ups.Write(Flag, 0);
             On.Click(Target, "button8");
-            Wait(() => Ups.Read(0xE0C2) == 2000 + Button % 100 && Ups.Read(Flag) == 1);
+            On.Wait(() => Ups.Read(0xE0C2) == 2000 + Button % 100 && Ups.Read(Flag) == 1);
         }
 
         [Fact]
@@ -284,7 +274,7 @@ namespace UPS_Ssetting_Tool.Tests
             Ui.Run(() => Rig.Call(On.Main, "InToBatterySettingButton_Click", null, EventArgs.Empty));
             Assert.True(Ui.Run(() => Date.Enabled));
             On.Click(Date, "button8");
-            Wait(() => Ups.Read(57848) == 29591 && Ups.Read(57849) == 34368);
+            On.Wait(() => Ups.Read(57848) == 29591 && Ups.Read(57849) == 34368);
             Assert.Equal(int.Parse(Date.Year_Value()), Ups.Read(57769));
             Assert.Equal(int.Parse(Date.Month_Value()) * 100 + int.Parse(Date.Day_Value()), Ups.Read(57770));
         }
@@ -309,11 +299,10 @@ namespace UPS_Ssetting_Tool.Tests
         public void WriteAllIsReadBackAndCompared()
         {
             DryContactRealyObj Relay = On.Row<DryContactRealyObj>("Dry_Contract", 0xE300);
-            int Before;
-            lock (On.Ui.Boxes) Before = On.Ui.Boxes.Count(b => b == " Success.");
+            int Before = On.Ui.Count(" Success.");
             On.Ui.Run(() => ((ComboBox)Rig.Get(Relay, "comboBox1")).SelectedIndex = 4);
             On.Click(On.Main, "button9");
-            Assert.True(Rig.Until(() => { lock (On.Ui.Boxes) return On.Ui.Boxes.Count(b => b == " Success.") == Before + 1; }, 30000));
+            On.Wait(() => On.Ui.Count(" Success.") == Before + 1);
             Assert.Equal(5, On.Ups.Read(0xE300));
         }
 

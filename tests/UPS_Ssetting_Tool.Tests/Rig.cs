@@ -164,6 +164,12 @@ namespace UPS_Ssetting_Tool.Tests
             Marshal.Invoke(Work);
         }
 
+        public int Count(string Text)
+        {
+            lock (Boxes)
+                return Boxes.Count(b => b == Text);
+        }
+
         public bool Saw(string Text)
         {
             lock (Boxes)
