@@ -132,13 +132,11 @@ namespace UPS_Ssetting_Tool
                 FunctionClass.ReadFileToMem(ref ManagePrivinix.MachineJbusMem, Global_FileName);
                 workerThread = new System.Threading.Thread(WorkFakeLoop);
                 workerThread.Start();
-                button5_Click(null, null);
             }
             else
             {
                 workerThread = new System.Threading.Thread(WorkLoop);
                 workerThread.Start();
-                comboBox1.SelectedItem = PortName;
             }
         }
 

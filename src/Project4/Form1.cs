@@ -611,8 +611,8 @@ namespace UPS_Ssetting_Tool
 		
 		private void Form1_Shown(object sender, System.EventArgs e)
 		{
-			
-			
+			if(fakeFlag) button5_Click(null, null);
+			else comboBox1.SelectedItem = PortName;
 		}
 	}
 }
