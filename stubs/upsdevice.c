@@ -360,6 +360,18 @@ int main(int argc, char **argv)
     if (load_image(argv[1]) < 0)
         return 1;
 
+    /* the TCP side, for the USB stand-in; listening before the
+     * link below appears, which is what a caller waits for */
+    lfd = socket(AF_INET, SOCK_STREAM, 0);
+    setsockopt(lfd, SOL_SOCKET, SO_REUSEADDR, &one, sizeof one);
+    sa.sin_family = AF_INET;
+    sa.sin_port = htons(port);
+    sa.sin_addr.s_addr = htonl(INADDR_LOOPBACK);
+    if (bind(lfd, (struct sockaddr *)&sa, sizeof sa) < 0 || listen(lfd, 8) < 0) {
+        perror("tcp listen");
+        return 1;
+    }
+
     /* the serial port: a pty in raw mode, slave linked at TTYLINK */
     if (openpty(&master, &slave, ptyname, NULL, NULL) < 0) {
         perror("openpty");
@@ -386,17 +398,6 @@ int main(int argc, char **argv)
     ttylink = argv[3];
     atexit(remove_link);
     pty.fd = master;
-
-    /* the TCP side, for the USB stand-in */
-    lfd = socket(AF_INET, SOCK_STREAM, 0);
-    setsockopt(lfd, SOL_SOCKET, SO_REUSEADDR, &one, sizeof one);
-    sa.sin_family = AF_INET;
-    sa.sin_port = htons(port);
-    sa.sin_addr.s_addr = htonl(INADDR_LOOPBACK);
-    if (bind(lfd, (struct sockaddr *)&sa, sizeof sa) < 0 || listen(lfd, 8) < 0) {
-        perror("tcp listen");
-        return 1;
-    }
 
     signal(SIGPIPE, SIG_IGN);
     sigaction(SIGINT, &act, NULL);             /* no SA_RESTART: poll returns EINTR */
