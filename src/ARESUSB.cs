@@ -38,7 +38,7 @@ namespace LanbeRix
                     IntPtr lpData = IntPtr.Zero;
                     HidApiDeclarations.HidD_GetPreparsedData(DeviceHandle, ref lpData);
                     HidApiDeclarations.HidP_GetCaps(lpData, ref Capabilities);
-                    HidApiDeclarations.HidD_FreePreparsedData(ref lpData);
+                    HidApiDeclarations.HidD_FreePreparsedData(lpData);
 
                     Capabilities.FeatureReportByteLength = 262;
 
@@ -154,7 +154,7 @@ namespace LanbeRix
                         InData[i-1] = mData[i];
                     }
 
-                    return 0;
+                    return InData.Length;
                 }
                 else
                 {

@@ -89,8 +89,6 @@ namespace LanbeRix
                     mData[0] = FeatureReportID;
                     Success = HidApiDeclarations.HidD_GetFeature(DeviceHandle, ref mData[0], Capabilities.FeatureReportByteLength);
 
-                    if (GetTickCount() - StartTime > InWaitTime) break;
-
                     if (Success == true)
                     {
 
@@ -105,6 +103,7 @@ namespace LanbeRix
                     }
 
                     if (GetData == true) break;
+                    if (GetTickCount() - StartTime > InWaitTime) break;
                     System.Threading.Thread.Sleep(100);
                 }
 

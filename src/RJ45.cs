@@ -83,8 +83,7 @@ namespace LanbeRix
             try
             {
                 SocketObj.SendTimeout = 150;
-                SocketObj.Send(InData, InData.Length, SocketFlags.None);
-                return InData.Length;
+                return SocketObj.Send(InData, InData.Length, SocketFlags.None);
             }
             catch
             {

@@ -84,7 +84,7 @@ namespace LanbeRix
                     IntPtr lpData = IntPtr.Zero;
                     HidApiDeclarations.HidD_GetPreparsedData(DeviceHandle, ref lpData);
                     HidApiDeclarations.HidP_GetCaps(lpData, ref Capabilities);
-                    HidApiDeclarations.HidD_FreePreparsedData(ref lpData);
+                    HidApiDeclarations.HidD_FreePreparsedData(lpData);
                     OutFeatureReportBuffer = new Byte[Capabilities.FeatureReportByteLength];
                     InFeatureReportBuffer = new Byte[Capabilities.FeatureReportByteLength];
 
@@ -107,6 +107,7 @@ namespace LanbeRix
             {
                 FileIOApiDeclarations.CloseHandle(DeviceHandle);
                 FileIOApiDeclarations.CloseHandle(ReadDeviceHandle);
+                DeviceHandle = ReadDeviceHandle = -1;
                 ConState = false;
                 SetState = false;
                 return true;
@@ -196,8 +197,10 @@ namespace LanbeRix
                 Marshal.FreeHGlobal(DevInterfaceDetailData);
 
                 j++;
+                if (j == DevicePath.Length) Array.Resize(ref DevicePath, j * 2);
 
             } while (true);
+            DeviceManagementApiDeclarations.SetupDiDestroyDeviceInfoList(hDevInfo);
 
             //*******************************************************************************
             ///Searches the device paths for a device with a matching VID and PID
@@ -249,6 +252,7 @@ namespace LanbeRix
                         }
                     }
                 }
+                if (!MyDeviceDetected) DisConnect();
                 j += 1;
             } while (!(MyDeviceDetected | DevicePath[j] == null));
 
@@ -319,6 +323,7 @@ namespace LanbeRix
 
             Array.Resize(ref InData, iLengh);
             byte[] mData = new byte[iLengh + 1];
+            GCHandle hData = GCHandle.Alloc(mData, GCHandleType.Pinned); //重疊讀取完成前 mData 不可被移動
 
             try
             {
@@ -335,7 +340,12 @@ namespace LanbeRix
                 FileIOApiDeclarations.ReadFile(ReadDeviceHandle, ref mData[0], iLengh + 1, ref numberOfBytesRead, ref HIDOverlapped);
 
                 int fwWaitAllint = FileIOApiDeclarations.WaitForSingleObject(hEvent, 1000);
-
+                if (fwWaitAllint != 0) //逾時: 取消讀取並等它結束, 之後才不會再寫入 mData 與 HIDOverlapped
+                {
+                    FileIOApiDeclarations.CancelIo(ReadDeviceHandle);
+                    FileIOApiDeclarations.WaitForSingleObject(hEvent, -1);
+                }
+                FileIOApiDeclarations.CloseHandle(hEvent);
 
                 if (fwWaitAllint == 0)
                 {
@@ -351,6 +361,10 @@ namespace LanbeRix
             catch
             {
                 return 0;
+            }
+            finally
+            {
+                hData.Free();
             }
         }
 
@@ -376,7 +390,7 @@ namespace LanbeRix
 
                     int numberOfBytesWritten = 0;
 
-                    FileIOApiDeclarations.WriteFile(DeviceHandle, ref mData[0], iLengh + 1, ref numberOfBytesWritten, 0);
+                    if (FileIOApiDeclarations.WriteFile(DeviceHandle, ref mData[0], iLengh + 1, ref numberOfBytesWritten, 0) == 0) return 0;
                 }
                 return InData.Length;
             }

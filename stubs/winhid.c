@@ -116,6 +116,11 @@ int SetupDiGetDeviceInterfaceDetail(void *set, SP_DEVICE_INTERFACE_DATA *data, v
 int SetupDiGetDeviceInterfaceDetailA(void *, SP_DEVICE_INTERFACE_DATA *, void *, int, int *, void *)
     __attribute__((alias("SetupDiGetDeviceInterfaceDetail")));
 
+int SetupDiDestroyDeviceInfoList(void *set)
+{
+    return set == &device_set;
+}
+
 /* ---- kernel32 ---- */
 
 int CreateFile(const char *name, unsigned access, int share, void *security, int disposition,
@@ -166,6 +171,12 @@ int CloseHandle(int handle)
     return 1;
 }
 
+/* No read here is overlapped, so a known handle has nothing pending to cancel. */
+int CancelIo(int handle)
+{
+    return socket_of(handle) >= 0;
+}
+
 unsigned GetTickCount(void)
 {
     struct timespec ts;
@@ -193,11 +204,9 @@ int HidD_GetPreparsedData(int handle, void **data)
     return 1;
 }
 
-/* Takes the preparsed pointer or (as the old C# declarations pass it) its address. */
 int HidD_FreePreparsedData(void *data)
 {
-    (void)data;
-    return 1;
+    return data == &preparsed;
 }
 
 int HidP_GetCaps(void *data, HIDP_CAPS *caps)

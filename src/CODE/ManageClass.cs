@@ -270,7 +270,7 @@ namespace CODE {
                 this.IsConnect = false;
                 this.Stage = "Start";
             }
-            if (this.ResetCommand) {
+            lock (this.CommandStack) if (this.ResetCommand) {
                 if (this.ReadedKeyTable) {
                     this.CommandStack.Clear();
                 } else {
@@ -303,6 +303,7 @@ namespace CODE {
 
                 case "CheckUserCommand":
                     lock (this.CommandStack) if (this.CommandStack.Count != 0) {
+                        this.ProcessingCommand = this.CommandStack[0];
                         if (this.CommandStack[0].Kind == CommandKind.ReadCommand) {
                             this.Stage = "SendRead";
                         } else if (this.CommandStack[0].Kind == CommandKind.Write0x10Command) {
@@ -330,7 +331,7 @@ namespace CODE {
                 case "TestConnect":
                 {
                     CommandClass class2 = this.CommandStack[0];
-                    this.CommandStack.RemoveAt(0);
+                    lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                     this.ConnectObj.DisConnect();
                     if (this.ConnectSetting.Equals("USB")) {
                         if (this.For_PID_VID == 0) {
@@ -361,7 +362,7 @@ namespace CODE {
                             this.Tmp_BaudRate = Convert.ToInt32(class2.Description);
                         } catch (Exception) {
                         }
-                        this.CommandStack.Clear();
+                        lock (this.CommandStack) this.CommandStack.Clear();
                         this.DoneOneEvent(0x63, class2);
                         this.DoneAllEvent(0x63, class2);
                         this.Stage = "CheckUserCommand";
@@ -457,7 +458,7 @@ namespace CODE {
                     if (ReceiveOK) {
                         this.ErrorTime = 0;
                         CommandClass class1 = this.CommandStack[0];
-                        this.CommandStack.RemoveAt(0);
+                        lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         if (class1.Adress == 0xe1e6) {
                             this.AskCommand_returnData(0, class1, ReceiveData);
                             UPS_Ssetting_Tool.Form1.Manual_Outlet_Control_Switch_Value = ReceiveData[4];
@@ -512,7 +513,7 @@ namespace CODE {
                     if (ReceiveOK) {
                         this.ErrorTime = 0;
                         CommandClass class3 = this.CommandStack[0];
-                        this.CommandStack.RemoveAt(0);
+                        lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         this.ReadedKeyTable = true;
                         if (this.CommandStack.Count == 0) {
                             this.DoneOneEvent(errcode, class3);
@@ -552,21 +553,21 @@ namespace CODE {
                             } else if ((buffer2[2].ToString() == "225") && (buffer2[3].ToString() == "131")) {
                                 if (UPS_Ssetting_Tool.Form4.FirmWare_Version == "MS6116CR") {
                                     this.ErrorTime = 0;
-                                    this.CommandStack.RemoveAt(0);
+                                    lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                                     this.DoneOneEvent(0, class4);
                                     this.Stage = "CheckUserCommand";
                                     this.MyCommand = "Null";
                                     return;
                                 }
-                                this.CommandStack.Clear();
+                                lock (this.CommandStack) this.CommandStack.Clear();
                                 this.DoneAllEvent(errcode, class4);
                             } else {
-                                this.CommandStack.Clear();
+                                lock (this.CommandStack) this.CommandStack.Clear();
                                 this.DoneAllEvent(errcode, class4);
                             }
                         } else {
                             this.ErrorTime = 0;
-                            this.CommandStack.RemoveAt(0);
+                            lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                             if (this.CommandStack.Count == 0) {
                                 this.DoneOneEvent(0, class4);
                                 this.DoneAllEvent(0, class4);
@@ -601,9 +602,9 @@ namespace CODE {
                         this.ErrorTime = 0;
                         CommandClass class5 = this.CommandStack[0];
                         string description = this.CommandStack[0].Description;
-                        this.CommandStack.RemoveAt(0);
+                        lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         if (errcode != 0) {
-                            this.CommandStack.Clear();
+                            lock (this.CommandStack) this.CommandStack.Clear();
                             this.DoneAllEvent(errcode, class5);
                         } else if (this.CommandStack.Count == 0) {
                             this.DoneOneEvent(0, class5);
@@ -619,7 +620,7 @@ namespace CODE {
                     }
                     if (this.CommandStack[0].NoRetry) {
                         CommandClass item = this.CommandStack[0];
-                        this.CommandStack.RemoveAt(0);
+                        lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         this.DoneAllEvent(10, item);
                         this.Stage = "CheckUserCommand";
                         return;
@@ -634,7 +635,7 @@ namespace CODE {
                     this.Stage = "Start";
                     {
                         CommandClass class7 = this.CommandStack[0];
-                        this.CommandStack.Clear();
+                        lock (this.CommandStack) this.CommandStack.Clear();
                         this.DoneAllEvent(10, class7);
                     }
                     return;
@@ -643,7 +644,7 @@ namespace CODE {
                     Thread.Sleep(this.CommandStack[0].DelayTime);
                     {
                         CommandClass class6 = this.CommandStack[0];
-                        this.CommandStack.RemoveAt(0);
+                        lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         if (this.CommandStack.Count == 0) {
                             this.DoneOneEvent(errcode, class6);
                             this.DoneAllEvent(errcode, class6);
@@ -669,7 +670,7 @@ namespace CODE {
                 this.Stage = "Start";
                 First_Time = false;
             }
-            if (this.ResetCommand) {
+            lock (this.CommandStack) if (this.ResetCommand) {
                 if (this.ReadedKeyTable) {
                     this.CommandStack.Clear();
                 } else {
@@ -691,6 +692,7 @@ namespace CODE {
 
                 case "CheckUserCommand":
                     lock (this.CommandStack) if (this.CommandStack.Count != 0) {
+                        this.ProcessingCommand = this.CommandStack[0];
                         if (this.CommandStack[0].Kind == CommandKind.ReadCommand) {
                             this.Stage = "SendRead";
                         } else if (this.CommandStack[0].Kind == CommandKind.Write0x10Command) {
@@ -800,7 +802,7 @@ namespace CODE {
                     if (ReceiveOK) {
                         this.ErrorTime = 0;
                         CommandClass class1 = this.CommandStack[0];
-                        this.CommandStack.RemoveAt(0);
+                        lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         if (this.CommandStack.Count == 0) {
                             this.DoneOneEvent(0, class1);
                             this.DoneAllEvent(0, class1);
@@ -834,7 +836,7 @@ namespace CODE {
                     if (ReceiveOK) {
                         this.ErrorTime = 0;
                         CommandClass class3 = this.CommandStack[0];
-                        this.CommandStack.RemoveAt(0);
+                        lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         this.ReadedKeyTable = true;
                         if (this.CommandStack.Count == 0) {
                             this.DoneOneEvent(errcode, class3);
@@ -871,12 +873,12 @@ namespace CODE {
                             if (this.ErrorTime <= 2) {
                                 this.Stage = "SendWrite";
                             } else {
-                                this.CommandStack.Clear();
+                                lock (this.CommandStack) this.CommandStack.Clear();
                                 this.DoneAllEvent(errcode, class4);
                             }
                         } else {
                             this.ErrorTime = 0;
-                            this.CommandStack.RemoveAt(0);
+                            lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                             if (this.CommandStack.Count == 0) {
                                 this.DoneOneEvent(0, class4);
                                 this.DoneAllEvent(0, class4);
@@ -909,9 +911,9 @@ namespace CODE {
                     if (ReceiveOK) {
                         this.ErrorTime = 0;
                         CommandClass class5 = this.CommandStack[0];
-                        this.CommandStack.RemoveAt(0);
+                        lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         if (errcode != 0) {
-                            this.CommandStack.Clear();
+                            lock (this.CommandStack) this.CommandStack.Clear();
                             this.DoneAllEvent(errcode, class5);
                         } else if (this.CommandStack.Count == 0) {
                             this.DoneOneEvent(0, class5);
@@ -924,7 +926,7 @@ namespace CODE {
                     }
                     if (this.CommandStack[0].NoRetry) {
                         CommandClass item = this.CommandStack[0];
-                        this.CommandStack.RemoveAt(0);
+                        lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         this.DoneAllEvent(10, item);
                         this.Stage = "CheckUserCommand";
                         return;
@@ -940,7 +942,7 @@ namespace CODE {
                     ClearVal();
                     {
                         CommandClass class7 = this.CommandStack[0];
-                        this.CommandStack.Clear();
+                        lock (this.CommandStack) this.CommandStack.Clear();
                         this.DoneAllEvent(10, class7);
                     }
                     return;
@@ -949,7 +951,7 @@ namespace CODE {
                     Thread.Sleep(this.CommandStack[0].DelayTime);
                     {
                         CommandClass class6 = this.CommandStack[0];
-                        this.CommandStack.RemoveAt(0);
+                        lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         if (this.CommandStack.Count == 0) {
                             this.DoneOneEvent(errcode, class6);
                             this.DoneAllEvent(errcode, class6);
@@ -964,7 +966,7 @@ namespace CODE {
                 case "TestConnect":
                 {
                     CommandClass class2 = this.CommandStack[0];
-                    this.CommandStack.RemoveAt(0);
+                    lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                     this.ConnectObj.DisConnect();
                     if (this.ConnectSetting.Equals("USB")) {
                         this.USB.SetDevice("0x0000,0xFFFF");
@@ -981,7 +983,7 @@ namespace CODE {
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
                     ReceiveOK = true;
                     if (ReceiveOK) {
-                        this.CommandStack.Clear();
+                        lock (this.CommandStack) this.CommandStack.Clear();
                         this.DoneOneEvent(0x63, class2);
                         this.DoneAllEvent(0x63, class2);
                         this.Stage = "CheckUserCommand";
@@ -1005,7 +1007,11 @@ namespace CODE {
         }
 
         public void DoConnectRS232() {
-            this.CommandStack.Clear();
+            lock (this.CommandStack) {
+            // 工作執行緒正在送出的命令 (CheckUserCommand 已選出) 留給它處理完, 其餘清掉; 先前的 Reset 已由此取代
+            bool Sending = this.Stage.StartsWith("Send") || this.Stage == "WaitComplte";
+            this.CommandStack.RemoveAll(c => !Sending || c != this.ProcessingCommand);
+            this.ResetCommand = false;
             CommandClass inCommand = new CommandClass {
                 Kind = CommandKind.RS232Connect,
                 Description = "2400"
@@ -1031,13 +1037,19 @@ namespace CODE {
                 Description = "38400"
             };
             this.AddCommand(inCommand);
+            }
         }
 
         public void DoConnectUSB() {
-            this.CommandStack.Clear();
+            lock (this.CommandStack) {
+            // 工作執行緒正在送出的命令 (CheckUserCommand 已選出) 留給它處理完, 其餘清掉; 先前的 Reset 已由此取代
+            bool Sending = this.Stage.StartsWith("Send") || this.Stage == "WaitComplte";
+            this.CommandStack.RemoveAll(c => !Sending || c != this.ProcessingCommand);
+            this.ResetCommand = false;
             CommandClass inCommand = new CommandClass { Kind = CommandKind.USBConnect };
             this.AddCommand(inCommand);
             this.AddCommand(inCommand);
+            }
         }
 
         public string[] GetData() {
@@ -1171,6 +1183,7 @@ namespace CODE {
         public int For_PID_VID = 1;
 
         private int countA = 0;
+        private CommandClass ProcessingCommand = null;
 
         public bool First_Time = true;
     }

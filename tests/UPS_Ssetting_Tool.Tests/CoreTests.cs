@@ -188,6 +188,21 @@ namespace UPS_Ssetting_Tool.Tests
             Priv(Functions, "LoadJMCWithTitleAndSecurity", new JBUSMemClass(), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WorkMode.jmc"));
         }
 
+        [Fact]
+        public void UsbDisconnectClosesOnlyItsOwnHandles()
+        {
+            using (new Device("ares.csv", "AS1E0123"))
+            {
+                LanbeRix.ARESUSB First = new LanbeRix.ARESUSB(), Second = new LanbeRix.ARESUSB();
+                Assert.True(First.Connect());
+                First.DisConnect();
+                Assert.True(Second.Connect());
+                First.DisConnect(); // once more, as Connect and SetDevice do before they open
+                Assert.Equal(262, Second.SendByte(Crc(0xFF, 0x03, 0xE0, 0x00, 0x00, 0x01)));
+                Second.DisConnect();
+            }
+        }
+
         [DllImport("libc")] static extern int openpty(out int Master, out int Slave, byte[] Name, IntPtr Termios, IntPtr Size);
         [DllImport("libc")] static extern int read(int Fd, byte[] Buffer, IntPtr Count);
         [DllImport("libc")] static extern int write(int Fd, byte[] Buffer, IntPtr Count);

@@ -193,6 +193,16 @@ namespace UPS_Ssetting_Tool.Tests
                 Ui.Run(() => Rig.Call(Rig.Get(On.Main, "F2"), "button1_Click", null, EventArgs.Empty));
                 System.Threading.Thread.Sleep(1000);
             }
+            // Connect right after Cancel: the cancelled queue neither drops the new connection nor takes its commands.
+            On.Idle();
+            Before = Ui.Count("READ ALL Success.");
+            Ui.Run(() =>
+            {
+                Rig.Call(On.Main, "button5_Click", null, EventArgs.Empty);
+                Rig.Call(Rig.Get(On.Main, "F2"), "button1_Click", null, EventArgs.Empty);
+                Rig.Call(On.Main, "button1_Click", null, EventArgs.Empty);
+            });
+            On.Wait(() => Ui.Count("READ ALL Success.") == Before + 1);
         }
 
         [Fact]
