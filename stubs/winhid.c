@@ -2,7 +2,8 @@
  * USB path (USB.GetUSBDevice/Connect/SendByte/DisConnect, ARESUSB.GetReceiveWait/
  * GetReceiveDataUSB).  One shared object, installed as libhid.so, libsetupapi.so
  * and libkernel32.so (symlinks, so all three names share one handle table); Mono
- * finds them through LD_LIBRARY_PATH.
+ * finds them through LD_LIBRARY_PATH, and looks kernel32.dll imports up in the
+ * process itself, so libhid.so is preloaded too (LD_PRELOAD).
  *
  * There is one HID device, VID 0x0665 PID 0x5161.  CreateFile on its path
  * connects to the UPS stand-in (upsdevice) at 127.0.0.1:$UPS_DEVICE_PORT;
