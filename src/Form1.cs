@@ -587,7 +587,7 @@ namespace UPS_Ssetting_Tool
                 if (Val.PageNumber == -52 ||
                     Val.PageNumber == -78 )
                 {
-                    Manual_Outlet_Control_Switch_Value = Convert.ToInt16(Arry[4]);   // 1st byte:id, 2nd byte:function,  3rd,4th byte:address, 5th, 6th byte:data
+                    Manual_Outlet_Control_Switch_Value = Arry[3] * 256 + Arry[4];   // 1st byte:id, 2nd byte:function,  3rd byte:count, 4th, 5th byte:data
                     WTF_Flag_Manual_Control_Switch = true;                           // for manual control button pushed.
                 }
                 F2.Setprogress(ManagePrivinix.getWorkschedule()); 
@@ -814,7 +814,7 @@ namespace UPS_Ssetting_Tool
 
                                 for (Int32 i = 0; i < DryContactRealyObj.DryCard_WriteValue_Temp.Length; i++)
                                 {
-                                    DryContactRealyObj.DryCard_WriteValue_Temp[i] = -9999;
+                                    DryContactRealyObj.DryCard_WriteValue_Temp[i] = 0;
                                 }
                                 for (Int32 i = 0; i < DryContactIOPutObj.DryCard_IO_WriteValue_Temp.Length; i++)
                                 {
@@ -840,9 +840,9 @@ namespace UPS_Ssetting_Tool
                                 {
                                     DryContactRealyObj.DryCard_WriteValue_Temp[i] = 0;
                                 }
-                                for (Int32 i = 0; i < DryContactRealyObj.DryCard_WriteValue_Temp.Length; i++)
+                                for (Int32 i = 0; i < DryContactIOPutObj.DryCard_IO_WriteValue_Temp.Length; i++)
                                 {
-                                    DryContactRealyObj.DryCard_WriteValue_Temp[i] = 0;
+                                    DryContactIOPutObj.DryCard_IO_WriteValue_Temp[i] = -9999;
                                 }
                                 MessageBox.Show(" Fail.");
                             }

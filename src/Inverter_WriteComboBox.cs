@@ -298,9 +298,12 @@ namespace UPS_Ssetting_Tool
                     //設定文字於控制項置中
                     strFmt.Alignment = StringAlignment.Center;
                     Brush backColorBrush = new SolidBrush(comboBox.ForeColor);
+                    Brush foreColorBrush = backColorBrush;
                     if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
                         backColorBrush = SystemBrushes.HighlightText;
                     e.Graphics.DrawString(comboBox.Items[e.Index].ToString(), comboBox.Font, backColorBrush, e.Bounds, strFmt);
+                    foreColorBrush.Dispose();
+                    strFmt.Dispose();
                 }
             }
         }

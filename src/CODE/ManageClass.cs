@@ -461,7 +461,7 @@ namespace CODE {
                         lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         if (class1.Adress == 0xe1e6) {
                             this.AskCommand_returnData(0, class1, ReceiveData);
-                            UPS_Ssetting_Tool.Form1.Manual_Outlet_Control_Switch_Value = ReceiveData[4];
+                            UPS_Ssetting_Tool.Form1.Manual_Outlet_Control_Switch_Value = ReceiveData[3] * 256 + ReceiveData[4];
                         }
                         if ((class1.Adress == 0xe0a2) && (UPS_Ssetting_Tool.Form1.Machine_Type == "ARES")) {
                             int num5 = (Convert.ToInt16(ReceiveData[3]) * 0x10) * 0x10;

@@ -259,14 +259,14 @@ namespace UPS_Ssetting_Tool
                         chData[i] = Convert.ToChar(Convert.ToInt32(bData[i]));
                         if (i >= 28 && i <= 35)
                         {
-                            if (!chData[i].Equals(" "))
+                            if (!chData[i].Equals(' '))
                                 Version += chData[i].ToString();
                         }
                     }
                     usbObj.DisConnect();
                     Ediction_Global = Version;//V 2018_09_20 版本號放這邊 防止 read 亂 read
                     FirmWare_Version = Version;//2018-12-12
-                    Version = Version.Substring(0, 8);
+                    Version = Version.Substring(0, Math.Min(8, Version.Length));
                     if (Version != "doesn't ")//V 2018_09_17
                     {
 
@@ -297,7 +297,7 @@ namespace UPS_Ssetting_Tool
                     }
                     Ediction_Global = Version;//V 2018_09_20 版本號放這邊 防止 read 亂 read
                     FirmWare_Version = Version;//2018-12-12
-                    Version = Version.Substring(0, 8);
+                    Version = Version.Substring(0, Math.Min(8, Version.Length));
                     if (Version != "doesn't ")//V 2018_09_17
                     {
                         Check_CShop_VB_New_2019_04_11(Identity, Version);
@@ -476,10 +476,10 @@ namespace UPS_Ssetting_Tool
             openFileDialog1.Filter = "*.CSV|*.csv";
             openFileDialog1.Title = "Read file to memory.";
             
-            openFileDialog1.ShowDialog();
+            DialogResult Chosen = openFileDialog1.ShowDialog();
             if (openFileDialog1.FileName != "")
             {
-                if (openFileDialog1.ShowDialog() == DialogResult.OK)
+                if (Chosen == DialogResult.OK)
                 {
                     string strRecord = Privinix.FileTool.ReadFile(openFileDialog1.FileName);
                     string[] buchi = strRecord.Split('\n');
@@ -500,7 +500,7 @@ namespace UPS_Ssetting_Tool
                         arrayData = buchi[i].Split(',');
                         for (int j = 1; j <= arrayData.Length - 2; j++)//0是位址不算
                         {
-                            if (arrayData[j].Substring(0, 2).Equals("0x"))
+                            if (arrayData[j].StartsWith("0x"))
                                 Privinix.JbusTool.Jbus_SetWord(MachineJbusMem_New, (i - 1) * 32 + ((j - 1) * 2), Convert.ToInt32(arrayData[j], 16));
                             else
                                 Privinix.JbusTool.Jbus_SetWord(MachineJbusMem_New, (i - 1) * 32 + ((j - 1) * 2), Convert.ToInt32(arrayData[j], 10));
@@ -1648,16 +1648,16 @@ namespace UPS_Ssetting_Tool
                         arrayData = buchi[10].Split(',');
                         for (int j = 1; j <= arrayData.Length - 2; j++)
                         {
-                            str = arrayData[j].Substring(2, 4);
-                            if (arrayData[j].Substring(0, 2).Equals("0x"))
+                            if (arrayData[j].StartsWith("0x"))
                             {
+                                str = arrayData[j].Substring(2, 4);
                                 SerialNumber += ConvertHex(str);
                             }
                         }
                         break;
                     }
                     #endregion
-                    SerialNumber = SerialNumber.Substring(0, 4);
+                    SerialNumber = SerialNumber.PadRight(4).Substring(0, 4);
 
                     #region Model版本辨識->預防打錯
                     if (SerialNumber.Equals("MS60"))

@@ -84,6 +84,12 @@ namespace UPS_Ssetting_Tool.Tests
             WriteTextBox Batteries = On.Row<WriteTextBox>("BatteryStatus", 0xE149);
             Assert.True(Batteries.ShoOut);
             Assert.Equal(Ups.Read(0xE149).ToString(), Ui.Run(() => Batteries.Value()));
+            // a page file ending with a new line is built the same
+            string Ended = Path.GetTempFileName();
+            File.WriteAllText(Ended, File.ReadAllText(Application.StartupPath + "/Page/Information.txt") + "\r\n");
+            PageAllObj Page = new PageAllObj();
+            Ui.Run(() => Rig.Call(On.Main, "MakeWritePage", new TabPage(), Page, "/" + string.Concat(Enumerable.Repeat("../", 30)) + Ended, 11, Rig.Get(On.Main, "JMC")));
+            Assert.NotEmpty(Page.ControlList);
         }
 
         [Fact]
@@ -118,6 +124,10 @@ namespace UPS_Ssetting_Tool.Tests
             }
             Assert.True(Ui.Saw("Input value out of range!"));
             Assert.True(Ui.Saw("Wrong Value!"));
+            WriteTextBox Life = On.Row<WriteTextBox>("BatteryStatus", 0xE1AB); // keeps the month count it writes; shown in the viewer
+            int Refusals = Ui.Count("Wrong Value!");
+            Ui.Run(() => { ((TextBox)Rig.Get(Life, "textBox37")).Text = "1.2.3"; Rig.Call(Life, "button3_Click", null, EventArgs.Empty); });
+            On.Wait(() => Ui.Count("Wrong Value!") == Refusals + 1);
             System.Threading.Thread.Sleep(1500);
             Assert.Equal(Before, Ups.Read(0xE10D));
         }
@@ -148,11 +158,11 @@ namespace UPS_Ssetting_Tool.Tests
         {
             OutLet_setting_Group Group = ((PageAllObj)Rig.Get(On.Main, "OutLetRelay_1")).OutLet_Group_Object.First();
             int Before = Ui.Count("ReadData Success.");
-            Ups.Write(0xE1E6, 2);
+            Ups.Write(0xE1E6, 0x8002);
             Ui.Run(() => ((ComboBox)Rig.Get(Group, "comboBox1")).SelectedIndex = 0);
             On.Click(Group, "button1");
             On.Wait(() => Ui.Count("ReadData Success.") == Before + 1);
-            Assert.Equal(3, Ups.Read(0xE1E6));
+            Assert.Equal(0x8003, Ups.Read(0xE1E6));
         }
 
         [Fact]

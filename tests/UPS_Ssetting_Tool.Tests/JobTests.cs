@@ -47,6 +47,7 @@ namespace UPS_Ssetting_Tool.Tests
 
         [Theory]
         [InlineData("AS1E0123", 2)]
+        [InlineData("AS1E12", 2)] // a version under eight characters, without the reply's padding
         [InlineData("MS600123", 0)]
         [InlineData("DC000123", 1)]
         [InlineData("XX990123", 6)]

@@ -98,6 +98,7 @@ namespace UPS_Ssetting_Tool.Tests
         [InlineData("WriteTextBox", "E1A6", 2, 1, 0, 100000, "", "E1A6=1 E1A7=1170", "70000")]
         [InlineData("WriteComboBox", "E16D", 1, 1, 0, 1, "Off,0,On,1", "E16D=1", "On", "E16D=1 E16E=F0")]
         [InlineData("WriteComboBox", "E155", 1, 1, 0, 1, "Disable,0,Enable,1,bit,5", "E155=25", "Enable", "E155=8021")]
+        [InlineData("WriteComboBox", "E1BB", 1, 1, 0, 1, "Off,0,On,1", "E1BB=1", "On")]
         [InlineData("WriteComboBox", "E162/E002", 1, 1, 0, 4, "220V,0,230V,1,240V,2,200V,3,208V,4", "E162=2 E002=2000", "120V", "E162=2")] // E002 bit 13: 110V list
         [InlineData("WriteButton", "E1CB", 1, 1, 0, 2, "2", null, null, "E1CB=2")]
         [InlineData("MonthDay", "E1AA", 1, 1, 101, 1231, "", "E1AA=04CF", "12/31")]

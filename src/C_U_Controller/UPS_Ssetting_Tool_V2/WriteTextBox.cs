@@ -261,7 +261,7 @@ namespace UPS_Ssetting_Tool
                 if (ICJbusBoll[4] == true)
                     textBox37.Enabled = false;
                 else
-                    textBox37.Enabled = true;
+                    textBox37.Enabled = !_ReadOnly;
 
             }
             if (MyAdress == 0xE183)
@@ -585,7 +585,13 @@ namespace UPS_Ssetting_Tool
         {
             if (MyAdress == 0xE1AB)
             {
-                Nomal_Battery_Life = System.Convert.ToInt32(textBox37.Text);
+                try
+                {
+                    Nomal_Battery_Life = System.Convert.ToInt32(textBox37.Text);
+                }
+                catch
+                {
+                }
             }
 
             WriteClickEvent(this);

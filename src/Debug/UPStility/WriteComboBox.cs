@@ -240,7 +240,7 @@ namespace UPS_Ssetting_Tool {
 			}else if(MyAdress == 57787) {
 				Int64 data = 0;
 
-				int _MyAdress = (57685 - AdressOffset) * 2;
+				int _MyAdress = (MyAdress - AdressOffset) * 2;
 				bool[] bools = new bool[16];
 				Privinix.JbusTool.Jbus_WordToBool(JbusMem, _MyAdress, ref bools);
 				data = Convert.ToInt16(bools[0]);

@@ -23,6 +23,7 @@ namespace UPS_Ssetting_Tool
             //01 FF3065761024242420 UTC00:00:00
             for (int i = 1; i < Row.Length; ++i)
             {
+                if (string.IsNullOrWhiteSpace(Row[i])) continue; //空行 (如檔尾換行) 沒有控件
                 //拆成欄
                 string[] Column = Row[i].Split('\t');
                 //取得坐標和顯示參數

@@ -818,7 +818,7 @@ namespace UPS_Ssetting_Tool
             else if (xx == 4)
                 temp[14] = false;
 
-            xxx = Convert.ToInt16(Bool_Convert_to_Int(temp));
+            xxx = Convert.ToInt32(Bool_Convert_to_Int(temp));
             
             
             Privinix.JbusTool.Jbus_SetWord(ManagePrivinix.InterFaceJbusMem, 972, (xxx));
