@@ -76,7 +76,7 @@ namespace UPS_Ssetting_Tool.Tests
 
         public void Dispose()
         {
-            Proc.Kill();
+            if (!Proc.HasExited) Proc.Kill(); // Kill throws once the process has gone
             Proc.WaitForExit();
             File.Delete(Tty);
         }
