@@ -1008,10 +1008,7 @@ namespace CODE {
 
         public void DoConnectRS232() {
             lock (this.CommandStack) {
-            // 工作執行緒正在送出的命令 (CheckUserCommand 已選出) 留給它處理完, 其餘清掉; 先前的 Reset 已由此取代
-            bool Sending = this.Stage.StartsWith("Send") || this.Stage == "WaitComplte";
-            this.CommandStack.RemoveAll(c => !Sending || c != this.ProcessingCommand);
-            this.ResetCommand = false;
+            this.ClearForConnect();
             CommandClass inCommand = new CommandClass {
                 Kind = CommandKind.RS232Connect,
                 Description = "2400"
@@ -1042,10 +1039,7 @@ namespace CODE {
 
         public void DoConnectUSB() {
             lock (this.CommandStack) {
-            // 工作執行緒正在送出的命令 (CheckUserCommand 已選出) 留給它處理完, 其餘清掉; 先前的 Reset 已由此取代
-            bool Sending = this.Stage.StartsWith("Send") || this.Stage == "WaitComplte";
-            this.CommandStack.RemoveAll(c => !Sending || c != this.ProcessingCommand);
-            this.ResetCommand = false;
+            this.ClearForConnect();
             CommandClass inCommand = new CommandClass { Kind = CommandKind.USBConnect };
             this.AddCommand(inCommand);
             this.AddCommand(inCommand);
@@ -1126,6 +1120,13 @@ namespace CODE {
 
         public void ClearCommand() {
             this.CommandStack.Clear();
+        }
+
+        // 工作執行緒正在送出的命令 (CheckUserCommand 已選出) 留給它處理完, 其餘清掉; 先前的 Reset 已由此取代
+        private void ClearForConnect() {
+            bool Sending = this.Stage.StartsWith("Send") || this.Stage == "WaitComplte";
+            this.CommandStack.RemoveAll(c => !Sending || c != this.ProcessingCommand);
+            this.ResetCommand = false;
         }
 
         private bool UserConnecting() {
