@@ -89,6 +89,7 @@ namespace UPS_Ssetting_Tool.Tests
             File.WriteAllText(Ended, File.ReadAllText(Application.StartupPath + "/Page/Information.txt") + "\r\n");
             PageAllObj Page = new PageAllObj();
             Ui.Run(() => Rig.Call(On.Main, "MakeWritePage", new TabPage(), Page, "/" + string.Concat(Enumerable.Repeat("../", 30)) + Ended, 11, Rig.Get(On.Main, "JMC")));
+            File.Delete(Ended);
             Assert.NotEmpty(Page.ControlList);
         }
 
