@@ -26,17 +26,17 @@ namespace CODE {
         }
 
         public void AddCommand(CommandClass InCommand) {
-            int num = 0x74;
+            int MaxLen = 0x74;
             if (UPS_Ssetting_Tool.Form4.FirmWare_Version.Contains("MS6") && this.ConnectSetting.Equals("USB")) {
-                num = 0x20;
+                MaxLen = 0x20;
             }
             lock (this.CommandStack) while (true) {
-                if (InCommand.Len > num) {
+                if (InCommand.Len > MaxLen) {
                     CommandClass item = InCommand.Clone();
-                    item.Len = num;
+                    item.Len = MaxLen;
                     this.CommandStack.Add(item);
-                    InCommand.Len -= num;
-                    InCommand.Adress += num;
+                    InCommand.Len -= MaxLen;
+                    InCommand.Adress += MaxLen;
                     continue;
                 }
                 this.CommandStack.Add(InCommand);
@@ -165,12 +165,12 @@ namespace CODE {
                     buffer = new byte[6];
                     buffer[0] = 0xff;
                     buffer[1] = 3;
-                    buffer[2] = (byte)(this.CommandStack[0].Adress / 0x100L);
-                    buffer[3] = (byte)(this.CommandStack[0].Adress % 0x100L);
+                    buffer[2] = (byte)(this.CommandStack[0].Adress / 0x100);
+                    buffer[3] = (byte)(this.CommandStack[0].Adress % 0x100);
                     buffer[4] = 0;
                     buffer[5] = (byte)this.CommandStack[0].Len;
                     Privinix.JbusTool.AddCrc(ref buffer);
-                    this.Adress = ((int)(this.CommandStack[0].Adress - 0xe000L)) * 2;
+                    this.Adress = (this.CommandStack[0].Adress - 0xe000) * 2;
                     Anticipatelong = (buffer[5] * 2) + 5;
                     return buffer;
 
@@ -178,22 +178,22 @@ namespace CODE {
                     buffer = new byte[7 + (this.CommandStack[0].Len * 2)];
                     buffer[0] = 0xff;
                     buffer[1] = 0x10;
-                    buffer[2] = (byte)(this.CommandStack[0].Adress / 0x100L);
-                    buffer[3] = (byte)(this.CommandStack[0].Adress % 0x100L);
+                    buffer[2] = (byte)(this.CommandStack[0].Adress / 0x100);
+                    buffer[3] = (byte)(this.CommandStack[0].Adress % 0x100);
                     buffer[4] = 0;
                     buffer[5] = (byte)this.CommandStack[0].Len;
                     buffer[6] = (byte)(this.CommandStack[0].Len * 2);
                     if (this.CommandStack[0].UseInterfaceMem) {
                         for (int j = 0; j < (this.CommandStack[0].Len * 2); j++) {
-                            buffer[7 + j] = this.InterFaceJbusMem[((int)(this.CommandStack[0].Adress - 0xe000L)) * 2L + j];
+                            buffer[7 + j] = this.InterFaceJbusMem[(this.CommandStack[0].Adress - 0xe000) * 2 + j];
                         }
                     } else {
                         for (int k = 0; k < (this.CommandStack[0].Len * 2); k++) {
-                            buffer[7 + k] = this.MachineJbusMem[((int)(this.CommandStack[0].Adress - 0xe000L)) * 2L + k];
+                            buffer[7 + k] = this.MachineJbusMem[(this.CommandStack[0].Adress - 0xe000) * 2 + k];
                         }
                     }
                     Privinix.JbusTool.AddCrc(ref buffer);
-                    this.Adress = ((int)(this.CommandStack[0].Adress - 0xe000L)) * 2;
+                    this.Adress = (this.CommandStack[0].Adress - 0xe000) * 2;
                     Anticipatelong = 8;
                     return buffer;
 
@@ -201,13 +201,13 @@ namespace CODE {
                     buffer = new byte[6];
                     buffer[0] = 0xff;
                     buffer[1] = 6;
-                    buffer[2] = (byte)(this.CommandStack[0].Adress / 0x100L);
-                    buffer[3] = (byte)(this.CommandStack[0].Adress % 0x100L);
+                    buffer[2] = (byte)(this.CommandStack[0].Adress / 0x100);
+                    buffer[3] = (byte)(this.CommandStack[0].Adress % 0x100);
                     for (int i = 0; i < 2; i++) {
-                        buffer[4 + i] = this.InterFaceJbusMem[((int)(this.CommandStack[0].Adress - 0xe000L)) * 2L + i];
+                        buffer[4 + i] = this.InterFaceJbusMem[(this.CommandStack[0].Adress - 0xe000) * 2 + i];
                     }
                     Privinix.JbusTool.AddCrc(ref buffer);
-                    this.Adress = ((int)(this.CommandStack[0].Adress - 0xe000L)) * 2;
+                    this.Adress = (this.CommandStack[0].Adress - 0xe000) * 2;
                     Anticipatelong = 8;
                     return buffer;
 
@@ -231,7 +231,7 @@ namespace CODE {
         public void ProcessControl(string Result) {
             int errcode = -1;
             byte[] ReceiveData = new byte[0];
-            byte[] buffer2 = new byte[0];
+            byte[] SendBuffer = new byte[0];
             int Anticipatelong = 0;
             bool ReceiveOK = false;
             if (this.ConnectSetting.Equals("USB")) {
@@ -283,8 +283,7 @@ namespace CODE {
                 this.Stage = "Start";
                 this.ResetCommand = false;
             }
-            string stage = this.Stage;
-            switch (stage) {
+            switch (this.Stage) {
                 case "Start":
                     if (this.ConnectObj.GetIsConnect || this.UserConnecting()) {
                         this.Stage = "CheckUserCommand";
@@ -330,7 +329,7 @@ namespace CODE {
 
                 case "TestConnect":
                 {
-                    CommandClass class2 = this.CommandStack[0];
+                    CommandClass DoneCommand = this.CommandStack[0];
                     lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                     this.ConnectObj.DisConnect();
                     if (this.ConnectSetting.Equals("USB")) {
@@ -345,26 +344,26 @@ namespace CODE {
                             this.ConnectObj = this.USB;
                         }
                     } else {
-                        this.RS232Obj.SetDevice(this.ConnectSetting + "," + class2.Description);
+                        this.RS232Obj.SetDevice(this.ConnectSetting + "," + DoneCommand.Description);
                         this.ConnectObj = this.RS232Obj;
                         this.ConnectObj.SlowPort = UPS_Ssetting_Tool.Form4.IsMS6B;
                     }
                     this.ConnectObj.Connect();
                     Thread.Sleep(100);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(this.BetweenSendAndReceiveDelay);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
                     if (ReceiveOK) {
-                        Console.WriteLine("baudrate set to :" + class2.Description);
+                        Console.WriteLine("baudrate set to :" + DoneCommand.Description);
                         try {
-                            this.Tmp_BaudRate = Convert.ToInt32(class2.Description);
+                            this.Tmp_BaudRate = Convert.ToInt32(DoneCommand.Description);
                         } catch (Exception) {
                         }
                         lock (this.CommandStack) this.CommandStack.Clear();
-                        this.DoneOneEvent(0x63, class2);
-                        this.DoneAllEvent(0x63, class2);
+                        this.DoneOneEvent(0x63, DoneCommand);
+                        this.DoneAllEvent(0x63, DoneCommand);
                         this.Stage = "CheckUserCommand";
                         return;
                     }
@@ -376,15 +375,15 @@ namespace CODE {
                     } else if (this.CommandStack.Count == 2) {
                         this.For_PID_VID = 2;
                     } else {
-                        this.DoneOneEvent(-99, class2);
+                        this.DoneOneEvent(-99, DoneCommand);
                     }
                     this.Stage = "CheckUserCommand";
                     return;
                 }
                 case "Measurement1":
                     Thread.Sleep(this.BeforeSendWaitTime);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(this.BetweenSendAndReceiveDelay);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
@@ -405,8 +404,8 @@ namespace CODE {
 
                 case "Measurement2":
                     Thread.Sleep(this.BeforeSendWaitTime);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(this.BetweenSendAndReceiveDelay);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
@@ -427,8 +426,8 @@ namespace CODE {
 
                 case "Measurement3":
                     Thread.Sleep(this.BeforeSendWaitTime);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(this.BetweenSendAndReceiveDelay);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
@@ -450,44 +449,44 @@ namespace CODE {
 
                 case "SendRead":
                     Thread.Sleep(this.BeforeSendWaitTime);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(this.BetweenSendAndReceiveDelay);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
                     if (ReceiveOK) {
                         this.ErrorTime = 0;
-                        CommandClass class1 = this.CommandStack[0];
+                        CommandClass DoneCommand = this.CommandStack[0];
                         lock (this.CommandStack) this.CommandStack.RemoveAt(0);
-                        if (class1.Adress == 0xe1e6) {
-                            this.AskCommand_returnData(0, class1, ReceiveData);
+                        if (DoneCommand.Adress == 0xe1e6) {
+                            this.AskCommand_returnData(0, DoneCommand, ReceiveData);
                             UPS_Ssetting_Tool.Form1.Manual_Outlet_Control_Switch_Value = ReceiveData[3] * 256 + ReceiveData[4];
                         }
-                        if ((class1.Adress == 0xe0a2) && (UPS_Ssetting_Tool.Form1.Machine_Type == "ARES")) {
-                            int num5 = (Convert.ToInt16(ReceiveData[3]) * 0x10) * 0x10;
-                            int num6 = Convert.ToInt16(ReceiveData[4]);
-                            Calibration_Take_Value += num5 + num6;
+                        if ((DoneCommand.Adress == 0xe0a2) && (UPS_Ssetting_Tool.Form1.Machine_Type == "ARES")) {
+                            int High = (Convert.ToInt16(ReceiveData[3]) * 0x10) * 0x10;
+                            int Low = Convert.ToInt16(ReceiveData[4]);
+                            Calibration_Take_Value += High + Low;
                             Count_Calibration++;
                             if ((this.CommandStack.Count == 0) && (Count_Calibration > 0)) {
-                                double num7 = Calibration_Take_Value / 1;
-                                Calibration_Take_Value = (int) Math.Round(num7, 0, MidpointRounding.AwayFromZero);
+                                double Average = Calibration_Take_Value / 1;
+                                Calibration_Take_Value = (int) Math.Round(Average, 0, MidpointRounding.AwayFromZero);
                                 Return_Calibration_Value = Calibration_Take_Value;
                                 Calibration_Take_Value = 0;
                                 Count_Calibration = 0;
                             }
                         }
                         if (this.CommandStack.Count != 0) {
-                            this.DoneOneEvent(0, class1);
+                            this.DoneOneEvent(0, DoneCommand);
                         } else {
-                            if ((class1.Adress == 0xe300) && (UPS_Ssetting_Tool.Form1.Machine_Type == "Dry_Card")) {
+                            if ((DoneCommand.Adress == 0xe300) && (UPS_Ssetting_Tool.Form1.Machine_Type == "Dry_Card")) {
                                 int index = 0;
                                 for (int j = 0; index < Return_DryCard_Nine_Value.Length; j += 2) {
                                     Return_DryCard_Nine_Value[index] = (ReceiveData[j + 3] * 0x100) + ReceiveData[j + 4];
                                     index++;
                                 }
                             }
-                            this.DoneOneEvent(0, class1);
-                            this.DoneAllEvent(0, class1);
+                            this.DoneOneEvent(0, DoneCommand);
+                            this.DoneAllEvent(0, DoneCommand);
                         }
                         this.Stage = "CheckUserCommand";
                         this.MyCommand = "Null";
@@ -505,21 +504,21 @@ namespace CODE {
 
                 case "SendReadKeytable":
                     Thread.Sleep(this.BeforeSendWaitTime);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(this.BetweenSendAndReceiveDelay);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
                     if (ReceiveOK) {
                         this.ErrorTime = 0;
-                        CommandClass class3 = this.CommandStack[0];
+                        CommandClass DoneCommand = this.CommandStack[0];
                         lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         this.ReadedKeyTable = true;
                         if (this.CommandStack.Count == 0) {
-                            this.DoneOneEvent(errcode, class3);
-                            this.DoneAllEvent(errcode, class3);
+                            this.DoneOneEvent(errcode, DoneCommand);
+                            this.DoneAllEvent(errcode, DoneCommand);
                         } else {
-                            this.DoneOneEvent(errcode, class3);
+                            this.DoneOneEvent(errcode, DoneCommand);
                         }
                         this.Stage = "CheckUserCommand";
                         this.MyCommand = "Null";
@@ -538,41 +537,41 @@ namespace CODE {
                 case "SendWrite":
                     Thread.Sleep(this.BeforeSendWaitTime);
                     Thread.Sleep(this.ExtraWriteTime);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(this.BetweenSendAndReceiveDelay);
                     Thread.Sleep(this.ExtraWriteTime * 3);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
                     if (ReceiveOK) {
-                        CommandClass class4 = this.CommandStack[0];
+                        CommandClass DoneCommand = this.CommandStack[0];
                         if (errcode != 0) {
                             this.ErrorTime++;
                             if (this.ErrorTime <= 2) {
                                 this.Stage = "SendWrite";
-                            } else if ((buffer2[2].ToString() == "225") && (buffer2[3].ToString() == "131")) {
+                            } else if ((SendBuffer[2].ToString() == "225") && (SendBuffer[3].ToString() == "131")) {
                                 if (UPS_Ssetting_Tool.Form4.FirmWare_Version == "MS6116CR") {
                                     this.ErrorTime = 0;
                                     lock (this.CommandStack) this.CommandStack.RemoveAt(0);
-                                    this.DoneOneEvent(0, class4);
+                                    this.DoneOneEvent(0, DoneCommand);
                                     this.Stage = "CheckUserCommand";
                                     this.MyCommand = "Null";
                                     return;
                                 }
                                 lock (this.CommandStack) this.CommandStack.Clear();
-                                this.DoneAllEvent(errcode, class4);
+                                this.DoneAllEvent(errcode, DoneCommand);
                             } else {
                                 lock (this.CommandStack) this.CommandStack.Clear();
-                                this.DoneAllEvent(errcode, class4);
+                                this.DoneAllEvent(errcode, DoneCommand);
                             }
                         } else {
                             this.ErrorTime = 0;
                             lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                             if (this.CommandStack.Count == 0) {
-                                this.DoneOneEvent(0, class4);
-                                this.DoneAllEvent(0, class4);
+                                this.DoneOneEvent(0, DoneCommand);
+                                this.DoneAllEvent(0, DoneCommand);
                             } else {
-                                this.DoneOneEvent(0, class4);
+                                this.DoneOneEvent(0, DoneCommand);
                             }
                         }
                         this.Stage = "CheckUserCommand";
@@ -592,36 +591,35 @@ namespace CODE {
                 case "SendWriteOne":
                     Thread.Sleep(this.BeforeSendWaitTime);
                     Thread.Sleep(this.ExtraWriteTime);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(this.BetweenSendAndReceiveDelay);
                     Thread.Sleep(this.ExtraWriteTime * 3);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
                     if (ReceiveOK) {
                         this.ErrorTime = 0;
-                        CommandClass class5 = this.CommandStack[0];
-                        string description = this.CommandStack[0].Description;
+                        CommandClass DoneCommand = this.CommandStack[0];
                         lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         if (errcode != 0) {
                             lock (this.CommandStack) this.CommandStack.Clear();
-                            this.DoneAllEvent(errcode, class5);
+                            this.DoneAllEvent(errcode, DoneCommand);
                         } else if (this.CommandStack.Count == 0) {
-                            this.DoneOneEvent(0, class5);
-                            this.DoneAllEvent(0, class5);
-                            if (description == "Reset to EEProm Default") {
+                            this.DoneOneEvent(0, DoneCommand);
+                            this.DoneAllEvent(0, DoneCommand);
+                            if (DoneCommand.Description == "Reset to EEProm Default") {
                                 UPS_Ssetting_Tool.Form1.RestIsOK = true;
                             }
                         } else {
-                            this.DoneOneEvent(0, class5);
+                            this.DoneOneEvent(0, DoneCommand);
                         }
                         this.Stage = "CheckUserCommand";
                         return;
                     }
                     if (this.CommandStack[0].NoRetry) {
-                        CommandClass item = this.CommandStack[0];
+                        CommandClass DoneCommand = this.CommandStack[0];
                         lock (this.CommandStack) this.CommandStack.RemoveAt(0);
-                        this.DoneAllEvent(10, item);
+                        this.DoneAllEvent(10, DoneCommand);
                         this.Stage = "CheckUserCommand";
                         return;
                     }
@@ -634,22 +632,22 @@ namespace CODE {
                     this.ErrorTime = 0;
                     this.Stage = "Start";
                     {
-                        CommandClass class7 = this.CommandStack[0];
+                        CommandClass DoneCommand = this.CommandStack[0];
                         lock (this.CommandStack) this.CommandStack.Clear();
-                        this.DoneAllEvent(10, class7);
+                        this.DoneAllEvent(10, DoneCommand);
                     }
                     return;
 
                 case "WaitComplte":
                     Thread.Sleep(this.CommandStack[0].DelayTime);
                     {
-                        CommandClass class6 = this.CommandStack[0];
+                        CommandClass DoneCommand = this.CommandStack[0];
                         lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         if (this.CommandStack.Count == 0) {
-                            this.DoneOneEvent(errcode, class6);
-                            this.DoneAllEvent(errcode, class6);
+                            this.DoneOneEvent(errcode, DoneCommand);
+                            this.DoneAllEvent(errcode, DoneCommand);
                         } else {
-                            this.DoneOneEvent(errcode, class6);
+                            this.DoneOneEvent(errcode, DoneCommand);
                         }
                     }
                     this.Stage = "CheckUserCommand";
@@ -662,7 +660,7 @@ namespace CODE {
         public void Fake_ProcessControl(string Result) {
             int errcode = -1;
             byte[] ReceiveData = new byte[0];
-            byte[] buffer2 = new byte[0];
+            byte[] SendBuffer = new byte[0];
             int Anticipatelong = 0;
             bool ReceiveOK = true;
             if (!this.ConnectObj.GetIsConnect && !this.UserConnecting() && First_Time) {
@@ -683,8 +681,7 @@ namespace CODE {
                 this.Stage = "Start";
                 this.ResetCommand = false;
             }
-            string stage = this.Stage;
-            switch (stage) {
+            switch (this.Stage) {
                 case "Start":
                     this.Stage = "CheckUserCommand";
                     this.ErrorTime = 0;
@@ -719,8 +716,8 @@ namespace CODE {
 
                 case "Measurement1":
                     Thread.Sleep(this.BeforeSendWaitTime);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(this.BetweenSendAndReceiveDelay);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
@@ -742,8 +739,8 @@ namespace CODE {
 
                 case "Measurement2":
                     Thread.Sleep(this.BeforeSendWaitTime);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(this.BetweenSendAndReceiveDelay);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
@@ -769,8 +766,8 @@ namespace CODE {
 
                 case "Measurement3":
                     Thread.Sleep(this.BeforeSendWaitTime);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(this.BetweenSendAndReceiveDelay);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
@@ -793,21 +790,21 @@ namespace CODE {
 
                 case "SendRead":
                     Thread.Sleep(20);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(30);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
                     ReceiveOK = true;
                     if (ReceiveOK) {
                         this.ErrorTime = 0;
-                        CommandClass class1 = this.CommandStack[0];
+                        CommandClass DoneCommand = this.CommandStack[0];
                         lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         if (this.CommandStack.Count == 0) {
-                            this.DoneOneEvent(0, class1);
-                            this.DoneAllEvent(0, class1);
+                            this.DoneOneEvent(0, DoneCommand);
+                            this.DoneAllEvent(0, DoneCommand);
                         } else {
-                            this.DoneOneEvent(0, class1);
+                            this.DoneOneEvent(0, DoneCommand);
                         }
                         this.Stage = "CheckUserCommand";
                         this.MyCommand = "Null";
@@ -826,8 +823,8 @@ namespace CODE {
 
                 case "SendReadKeytable":
                     Thread.Sleep(20);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(30);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
@@ -835,14 +832,14 @@ namespace CODE {
                     errcode = 0;
                     if (ReceiveOK) {
                         this.ErrorTime = 0;
-                        CommandClass class3 = this.CommandStack[0];
+                        CommandClass DoneCommand = this.CommandStack[0];
                         lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         this.ReadedKeyTable = true;
                         if (this.CommandStack.Count == 0) {
-                            this.DoneOneEvent(errcode, class3);
-                            this.DoneAllEvent(errcode, class3);
+                            this.DoneOneEvent(errcode, DoneCommand);
+                            this.DoneAllEvent(errcode, DoneCommand);
                         } else {
-                            this.DoneOneEvent(errcode, class3);
+                            this.DoneOneEvent(errcode, DoneCommand);
                         }
                         this.Stage = "CheckUserCommand";
                         this.MyCommand = "Null";
@@ -861,29 +858,29 @@ namespace CODE {
 
                 case "SendWrite":
                     Thread.Sleep(this.BeforeSendWaitTime);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(this.BetweenSendAndReceiveDelay);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
                     if (ReceiveOK) {
-                        CommandClass class4 = this.CommandStack[0];
+                        CommandClass DoneCommand = this.CommandStack[0];
                         if (errcode != 0) {
                             this.ErrorTime++;
                             if (this.ErrorTime <= 2) {
                                 this.Stage = "SendWrite";
                             } else {
                                 lock (this.CommandStack) this.CommandStack.Clear();
-                                this.DoneAllEvent(errcode, class4);
+                                this.DoneAllEvent(errcode, DoneCommand);
                             }
                         } else {
                             this.ErrorTime = 0;
                             lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                             if (this.CommandStack.Count == 0) {
-                                this.DoneOneEvent(0, class4);
-                                this.DoneAllEvent(0, class4);
+                                this.DoneOneEvent(0, DoneCommand);
+                                this.DoneAllEvent(0, DoneCommand);
                             } else {
-                                this.DoneOneEvent(0, class4);
+                                this.DoneOneEvent(0, DoneCommand);
                             }
                         }
                         this.Stage = "CheckUserCommand";
@@ -903,31 +900,31 @@ namespace CODE {
 
                 case "SendWriteOne":
                     Thread.Sleep(this.BeforeSendWaitTime);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(this.BetweenSendAndReceiveDelay);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
                     if (ReceiveOK) {
                         this.ErrorTime = 0;
-                        CommandClass class5 = this.CommandStack[0];
+                        CommandClass DoneCommand = this.CommandStack[0];
                         lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         if (errcode != 0) {
                             lock (this.CommandStack) this.CommandStack.Clear();
-                            this.DoneAllEvent(errcode, class5);
+                            this.DoneAllEvent(errcode, DoneCommand);
                         } else if (this.CommandStack.Count == 0) {
-                            this.DoneOneEvent(0, class5);
-                            this.DoneAllEvent(0, class5);
+                            this.DoneOneEvent(0, DoneCommand);
+                            this.DoneAllEvent(0, DoneCommand);
                         } else {
-                            this.DoneOneEvent(0, class5);
+                            this.DoneOneEvent(0, DoneCommand);
                         }
                         this.Stage = "CheckUserCommand";
                         return;
                     }
                     if (this.CommandStack[0].NoRetry) {
-                        CommandClass item = this.CommandStack[0];
+                        CommandClass DoneCommand = this.CommandStack[0];
                         lock (this.CommandStack) this.CommandStack.RemoveAt(0);
-                        this.DoneAllEvent(10, item);
+                        this.DoneAllEvent(10, DoneCommand);
                         this.Stage = "CheckUserCommand";
                         return;
                     }
@@ -941,22 +938,22 @@ namespace CODE {
                     this.Stage = "Start";
                     ClearVal();
                     {
-                        CommandClass class7 = this.CommandStack[0];
+                        CommandClass DoneCommand = this.CommandStack[0];
                         lock (this.CommandStack) this.CommandStack.Clear();
-                        this.DoneAllEvent(10, class7);
+                        this.DoneAllEvent(10, DoneCommand);
                     }
                     return;
 
                 case "WaitComplte":
                     Thread.Sleep(this.CommandStack[0].DelayTime);
                     {
-                        CommandClass class6 = this.CommandStack[0];
+                        CommandClass DoneCommand = this.CommandStack[0];
                         lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                         if (this.CommandStack.Count == 0) {
-                            this.DoneOneEvent(errcode, class6);
-                            this.DoneAllEvent(errcode, class6);
+                            this.DoneOneEvent(errcode, DoneCommand);
+                            this.DoneAllEvent(errcode, DoneCommand);
                         } else {
-                            this.DoneOneEvent(errcode, class6);
+                            this.DoneOneEvent(errcode, DoneCommand);
                         }
                     }
                     this.Stage = "CheckUserCommand";
@@ -965,34 +962,34 @@ namespace CODE {
 
                 case "TestConnect":
                 {
-                    CommandClass class2 = this.CommandStack[0];
+                    CommandClass DoneCommand = this.CommandStack[0];
                     lock (this.CommandStack) this.CommandStack.RemoveAt(0);
                     this.ConnectObj.DisConnect();
                     if (this.ConnectSetting.Equals("USB")) {
                         this.USB.SetDevice("0x0000,0xFFFF");
                         this.ConnectObj = this.USB;
                     } else {
-                        this.RS232Obj.SetDevice(this.ConnectSetting + "," + class2.Description);
+                        this.RS232Obj.SetDevice(this.ConnectSetting + "," + DoneCommand.Description);
                         this.ConnectObj = this.RS232Obj;
                     }
                     Thread.Sleep(100);
-                    buffer2 = this.MakeSendByte(ref Anticipatelong);
-                    this.ConnectObj.SendByte(buffer2);
+                    SendBuffer = this.MakeSendByte(ref Anticipatelong);
+                    this.ConnectObj.SendByte(SendBuffer);
                     Thread.Sleep(this.BetweenSendAndReceiveDelay);
                     this.ConnectObj.GetReceiveWait(ref ReceiveData, this.Rs232WaitTime, Anticipatelong);
                     this.InData(ReceiveData, ref ReceiveOK, ref errcode, ref this.IsConnect);
                     ReceiveOK = true;
                     if (ReceiveOK) {
                         lock (this.CommandStack) this.CommandStack.Clear();
-                        this.DoneOneEvent(0x63, class2);
-                        this.DoneAllEvent(0x63, class2);
+                        this.DoneOneEvent(0x63, DoneCommand);
+                        this.DoneAllEvent(0x63, DoneCommand);
                         this.Stage = "CheckUserCommand";
                         return;
                     }
                     if (this.CommandStack.Count == 0) {
-                        this.DoneAllEvent(-99, class2);
+                        this.DoneAllEvent(-99, DoneCommand);
                     } else {
-                        this.DoneOneEvent(-99, class2);
+                        this.DoneOneEvent(-99, DoneCommand);
                     }
                     this.Stage = "CheckUserCommand";
                     return;
@@ -1122,7 +1119,7 @@ namespace CODE {
             this.CommandStack.Clear();
         }
 
-        // 工作執行緒正在送出的命令 (CheckUserCommand 已選出) 留給它處理完, 其餘清掉; 先前的 Reset 已由此取代
+        // 工作執行緒正在送出的命令 (CheckUserCommand 已選出) 留給它處理完, 其餘清掉; 未處理的 Reset 一併取消
         private void ClearForConnect() {
             bool Sending = this.Stage.StartsWith("Send") || this.Stage == "WaitComplte";
             this.CommandStack.RemoveAll(c => !Sending || c != this.ProcessingCommand);
