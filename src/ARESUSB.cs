@@ -68,7 +68,7 @@ namespace LanbeRix
             int iLength = 0;
 
             Array.Resize(ref InData, 0);
-            byte[] mData = new byte[(int)Capabilities.FeatureReportByteLength];
+            byte[] mData = new byte[Capabilities.FeatureReportByteLength];
             try
             {
                 mData[0] = FeatureReportID;
@@ -128,7 +128,7 @@ namespace LanbeRix
             Boolean GetData = false;
             Array.Resize(ref InData, 39);
 
-            byte[] mData = new byte[(int)Capabilities.FeatureReportByteLength];
+            byte[] mData = new byte[Capabilities.FeatureReportByteLength];
 
             try
             {
@@ -172,7 +172,7 @@ namespace LanbeRix
         {
             Boolean Success = false;
             Array.Resize(ref InData, 0);
-            byte[] mData = new byte[(int)Capabilities.FeatureReportByteLength];
+            byte[] mData = new byte[Capabilities.FeatureReportByteLength];
             try
             {
                 mData[0] = FeatureReportID;

@@ -32,7 +32,7 @@ namespace LanbeRix
         {
             Boolean Success = false;
             Array.Resize(ref InData, 0);
-            byte[] mData = new byte[(int)Capabilities.FeatureReportByteLength];
+            byte[] mData = new byte[Capabilities.FeatureReportByteLength];
             try
             {
                 mData[0] = FeatureReportID;
@@ -81,7 +81,7 @@ namespace LanbeRix
             int iLength = 0;
 
             Array.Resize(ref InData, 0);
-            byte[] mData = new byte[(int)Capabilities.FeatureReportByteLength];
+            byte[] mData = new byte[Capabilities.FeatureReportByteLength];
             try
             {
                 while (true)

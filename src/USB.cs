@@ -261,15 +261,15 @@ namespace LanbeRix
 
         public override int GetReceive(ref byte[] InData)
         {
-            bool Sue = false;
-            Array.Resize(ref InData, (int)Capabilities.FeatureReportByteLength);
+            bool Success = false;
+            Array.Resize(ref InData, Capabilities.FeatureReportByteLength);
             try
             {
                 Array.Clear(InData, 0, InData.Length);
                 InData[0] = FeatureReportID;
-                Sue = HidApiDeclarations.HidD_GetFeature(DeviceHandle, ref InData[0], Capabilities.FeatureReportByteLength);
+                Success = HidApiDeclarations.HidD_GetFeature(DeviceHandle, ref InData[0], Capabilities.FeatureReportByteLength);
 
-                if (Sue == true)
+                if (Success == true)
                     return Capabilities.FeatureReportByteLength;
                 else 
                     return 0;
@@ -319,7 +319,7 @@ namespace LanbeRix
 
         public int GetReceive_In(ref byte[] InData)
         {
-            int iLengh = 64;
+            int iLengh = USB_BUFFER_SIZE;
 
             Array.Resize(ref InData, iLengh);
             byte[] mData = new byte[iLengh + 1];
@@ -339,15 +339,15 @@ namespace LanbeRix
                 int numberOfBytesRead = 0;
                 FileIOApiDeclarations.ReadFile(ReadDeviceHandle, ref mData[0], iLengh + 1, ref numberOfBytesRead, ref HIDOverlapped);
 
-                int fwWaitAllint = FileIOApiDeclarations.WaitForSingleObject(hEvent, 1000);
-                if (fwWaitAllint != 0) //逾時: 取消讀取並等它結束, 之後才不會再寫入 mData 與 HIDOverlapped
+                int WaitResult = FileIOApiDeclarations.WaitForSingleObject(hEvent, 1000);
+                if (WaitResult != 0) //逾時: 取消讀取並等它結束, 之後才不會再寫入 mData 與 HIDOverlapped
                 {
                     FileIOApiDeclarations.CancelIo(ReadDeviceHandle);
                     FileIOApiDeclarations.WaitForSingleObject(hEvent, -1);
                 }
                 FileIOApiDeclarations.CloseHandle(hEvent);
 
-                if (fwWaitAllint == 0)
+                if (WaitResult == 0)
                 {
 
                     System.Array.Copy(mData, 1, InData, 0, iLengh);
@@ -370,7 +370,7 @@ namespace LanbeRix
 
         public int SendByte_Out(byte[] InData)
         {
-            int iLengh = 64;
+            int iLengh = USB_BUFFER_SIZE;
 
             byte[] mData = new byte[iLengh + 1];
             try
