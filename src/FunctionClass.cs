@@ -19,26 +19,24 @@ namespace UPS_Ssetting_Tool
             //讀取 MAXMIN 的值到 tempMem
             for (int i = 1; i < LineData.Length - 1; i++)
             {
-                int x;
                 int j = i - 1;
-                string[] Carr = LineData[i].Split(',');
+                string[] Column = LineData[i].Split(',');
                 for (int k = 0; k < 16; k++)
                 {
-                    x = k;
-                    if (Carr[k].Length > 2)
+                    if (Column[k].Length > 2)
                     {
-                        if (Carr[k].Substring(0, 2) == "0x")
+                        if (Column[k].Substring(0, 2) == "0x")
                         {
-                            TempMem[(j) * 16 + x] = Convert.ToInt32(Carr[k], 16);
+                            TempMem[(j) * 16 + k] = Convert.ToInt32(Column[k], 16);
                         }
                         else
                         {
-                            TempMem[j * 16 + x] = Convert.ToInt32(Carr[k], 10);
+                            TempMem[j * 16 + k] = Convert.ToInt32(Column[k], 10);
                         }
                     }
                     else
                     {
-                        TempMem[j * 16 + x] = Convert.ToInt32(Carr[k], 10);
+                        TempMem[j * 16 + k] = Convert.ToInt32(Column[k], 10);
                     }
 
                 }
@@ -59,26 +57,24 @@ namespace UPS_Ssetting_Tool
             //讀取 MAXMIN 的值到 Mem
             for (int i = 1; i < LineData.Length - 1; i++)
             {
-                int x;
                 int j = i - 1;
-                string[] Carr = LineData[i].Split(',');
+                string[] Column = LineData[i].Split(',');
                 for (int k = 0; k < 16; k++)
                 {
-                    x = k;
-                    if (Carr[k].Length > 2)
+                    if (Column[k].Length > 2)
                     {
-                        if (Carr[k].Substring(0, 2) == "0x")
+                        if (Column[k].Substring(0, 2) == "0x")
                         {
-                            Mem[(j) * 16 + x + 256] = Convert.ToInt32(Carr[k], 16);
+                            Mem[(j) * 16 + k + 256] = Convert.ToInt32(Column[k], 16);
                         }
                         else
                         {
-                            Mem[j * 16 + x + 256] = Convert.ToInt32(Carr[k], 10);
+                            Mem[j * 16 + k + 256] = Convert.ToInt32(Column[k], 10);
                         }
                     }
                     else
                     {
-                        Mem[j * 16 + x + 256] = Convert.ToInt32(Carr[k], 10);
+                        Mem[j * 16 + k + 256] = Convert.ToInt32(Column[k], 10);
                     }
 
                 }
