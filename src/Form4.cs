@@ -52,11 +52,10 @@ namespace UPS_Ssetting_Tool
 
                 if (strdata.Contains("#"))
                 {
-                    string half = strdata.TrimEnd();
-                    int lastindexof = half.LastIndexOf(" ");
+                    string reply = strdata.TrimEnd();
+                    int lastindexof = reply.LastIndexOf(" ");
                     int lastin = lastindexof + 1;
-                    string Caki = half.Substring(lastin, (half.Length - lastin));
-                    return Caki;
+                    return reply.Substring(lastin, (reply.Length - lastin));
                 }
                 else
                     return "doesn't response!!";
@@ -198,11 +197,10 @@ namespace UPS_Ssetting_Tool
 
                 if (strdata.Contains("#"))
                 {
-                    string half = strdata.TrimEnd();
-                    int lastindexof = half.LastIndexOf(" ");
+                    string reply = strdata.TrimEnd();
+                    int lastindexof = reply.LastIndexOf(" ");
                     int lastin = lastindexof + 1;
-                    string Caki = half.Substring(lastin, (half.Length - lastin));
-                    return Caki;
+                    return reply.Substring(lastin, (reply.Length - lastin));
                 }
                 else
                 {
@@ -325,9 +323,9 @@ namespace UPS_Ssetting_Tool
                 byte[] _sendbyte = { 0xff, 0x03, 0xe0, 0x90, 0x00, 0x10, 0x66, 0x35 };
                 serialPort1.Write(_sendbyte, 0, _sendbyte.Length);
                 System.Threading.Thread.Sleep(500);
-                int rebytel = serialPort1.BytesToRead;
-                byte[] buffer = new byte[rebytel];
-                serialPort1.Read(buffer, 0, rebytel);
+                int bytes = serialPort1.BytesToRead;
+                byte[] buffer = new byte[bytes];
+                serialPort1.Read(buffer, 0, bytes);
                 string Rs232Convert = "";
                 for (int i = 4; i < 12; i += 2)
                 {
@@ -471,7 +469,7 @@ namespace UPS_Ssetting_Tool
         private void button1_Click(object sender, EventArgs e)
         {
             AT.Clear();
-            string omo = "";
+            string strValue = "";
             double f = 0;
             openFileDialog1.Filter = "*.CSV|*.csv";
             openFileDialog1.Title = "Read file to memory.";
@@ -482,11 +480,11 @@ namespace UPS_Ssetting_Tool
                 if (Chosen == DialogResult.OK)
                 {
                     string strRecord = Privinix.FileTool.ReadFile(openFileDialog1.FileName);
-                    string[] buchi = strRecord.Split('\n');
+                    string[] LineData = strRecord.Split('\n');
                     string[] arrayData;
-                    if (buchi.Length > 2)
+                    if (LineData.Length > 2)
                     {
-                        arrayData = buchi[0].Split(',');
+                        arrayData = LineData[0].Split(',');
                         if (arrayData[0] != "Adress")
                         {
 
@@ -495,9 +493,9 @@ namespace UPS_Ssetting_Tool
                         }
                     }
                     //先 解CSV
-                    for (int i = 1; i < buchi.Length - 2; i++)//0是位址不算
+                    for (int i = 1; i < LineData.Length - 2; i++)//0是位址不算
                     {
-                        arrayData = buchi[i].Split(',');
+                        arrayData = LineData[i].Split(',');
                         for (int j = 1; j <= arrayData.Length - 2; j++)//0是位址不算
                         {
                             if (arrayData[j].StartsWith("0x"))
@@ -507,19 +505,19 @@ namespace UPS_Ssetting_Tool
                         }
                     }
                     BitchData data = new BitchData();
-                    omo = Privinix.JbusTool.Jbus_GetString(MachineJbusMem_New, 1600, 32);
+                    strValue = Privinix.JbusTool.Jbus_GetString(MachineJbusMem_New, 1600, 32);
                     data.Name = "Communication Firmware version";
-                    data._Value_ = omo;
+                    data._Value_ = strValue;
                     AT.Add(data);
                     data = new BitchData();
-                    omo = Privinix.JbusTool.Jbus_GetString(MachineJbusMem_New, 9 * 32, 32);
+                    strValue = Privinix.JbusTool.Jbus_GetString(MachineJbusMem_New, 9 * 32, 32);
                     data.Name = "UPS Controller";
-                    data._Value_ = omo;
+                    data._Value_ = strValue;
                     AT.Add(data);
                     data = new BitchData();
-                    omo = Privinix.JbusTool.Jbus_GetString(MachineJbusMem_New, 8 * 32, 32);
+                    strValue = Privinix.JbusTool.Jbus_GetString(MachineJbusMem_New, 8 * 32, 32);
                     data.Name = "Panel Firmware version";
-                    data._Value_ = omo;
+                    data._Value_ = strValue;
                     AT.Add(data);
                     data = new BitchData();
                     f = Privinix.JbusTool.Jbus_GetWord(MachineJbusMem_New, 384);//偏移+192
@@ -943,20 +941,20 @@ namespace UPS_Ssetting_Tool
                     data._Value_ = Convert.ToString(f);
                     AT.Add(data);
                     data = new BitchData();
-                    omo = Privinix.JbusTool.Jbus_GetString(MachineJbusMem_New, 580, 20);//偏移+290
+                    strValue = Privinix.JbusTool.Jbus_GetString(MachineJbusMem_New, 580, 20);//偏移+290
                     data.Name = "Company Name";
-                    data._Value_ = omo;
+                    data._Value_ = strValue;
                     AT.Add(data);
 
                     data = new BitchData();
-                    omo = Privinix.JbusTool.Jbus_GetString(MachineJbusMem_New, 600, 20);//偏移+300
+                    strValue = Privinix.JbusTool.Jbus_GetString(MachineJbusMem_New, 600, 20);//偏移+300
                     data.Name = "UPS_Model";
-                    data._Value_ = omo;
+                    data._Value_ = strValue;
                     AT.Add(data);
                     data = new BitchData();
-                    omo = Privinix.JbusTool.Jbus_GetString(MachineJbusMem_New, 620, 20);//偏移+310
+                    strValue = Privinix.JbusTool.Jbus_GetString(MachineJbusMem_New, 620, 20);//偏移+310
                     data.Name = "SerialNumber";
-                    data._Value_ = omo;
+                    data._Value_ = strValue;
                     AT.Add(data);
                     data = new BitchData();
                     f = Privinix.JbusTool.Jbus_GetWord(MachineJbusMem_New, 640);//偏移+320
@@ -1532,10 +1530,10 @@ namespace UPS_Ssetting_Tool
 
                     data = new BitchData();
                     f = Privinix.JbusTool.Jbus_GetWord(MachineJbusMem_New, 852);//偏移+426
-                    int f_dot_1 = (int)f / 100;
-                    int f_dot_2 = (int)f % 100;
+                    int Month = (int)f / 100;
+                    int Day = (int)f % 100;
                     data.Name = "Battery Installed Month/Day";
-                    data._Value_ = Convert.ToString(f_dot_1.ToString() + "/" + f_dot_2.ToString());
+                    data._Value_ = Month.ToString() + "/" + Day.ToString();
                     AT.Add(data);
 
                     data = new BitchData();
@@ -1631,11 +1629,11 @@ namespace UPS_Ssetting_Tool
                 {
                     #region CSV檔分割
                     string strRecord = Privinix.FileTool.ReadFile(openFileDialog1.FileName);
-                    string[] buchi = strRecord.Split('\n');
+                    string[] LineData = strRecord.Split('\n');
                     string[] arrayData;
-                    if (buchi.Length > 2)
+                    if (LineData.Length > 2)
                     {
-                        arrayData = buchi[0].Split(',');
+                        arrayData = LineData[0].Split(',');
                         if (arrayData[0] != "Adress")
                         {
 
@@ -1643,9 +1641,9 @@ namespace UPS_Ssetting_Tool
                             return;
                         }
                     }
-                    for (int i = 1; i < buchi.Length - 2; i++)//0是位址可以跳過 記憶方式是16bit 所以是2
+                    for (int i = 1; i < LineData.Length - 2; i++)//0是位址可以跳過 記憶方式是16bit 所以是2
                     {
-                        arrayData = buchi[10].Split(',');
+                        arrayData = LineData[10].Split(',');
                         for (int j = 1; j <= arrayData.Length - 2; j++)
                         {
                             if (arrayData[j].StartsWith("0x"))
@@ -1719,8 +1717,7 @@ namespace UPS_Ssetting_Tool
                 string ascii = string.Empty;
                 for (int i = 0; i < hexString.Length; i += 2)
                 {
-                    string hs = string.Empty;
-                    hs = hexString.Substring(i, 2);
+                    string hs = hexString.Substring(i, 2);
                     uint decval = System.Convert.ToUInt32(hs, 16);
                     char character = System.Convert.ToChar(decval);
                     if (character != 0)
