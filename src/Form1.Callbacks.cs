@@ -25,10 +25,10 @@ namespace UPS_Ssetting_Tool
 	                
 					//寫入JBUS
 					JbusTool.Jbus_SetWord(this.ManagePrivinix.InterFaceJbusMem,912,1);
-					this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
+					this.ManagePrivinix.AddWriteOneWordDataCommand(Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
 					
 					//丟擲事件中,是否要使用戶重啟UPS
-					this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)(57600+200),Obj.PageNum,"Write "+Obj.MyText);
+					this.ManagePrivinix.AddWriteOneWordDataCommand(57600+200,Obj.PageNum,"Write "+Obj.MyText);
 					this.InToWorkMode("Write "+Obj.MyText);
 				}
 				
@@ -61,8 +61,8 @@ namespace UPS_Ssetting_Tool
 						JbusTool.Jbus_SetWord(this.ManagePrivinix.InterFaceJbusMem,918,1);
 						JbusTool.Jbus_SetWord(this.ManagePrivinix.MachineJbusMem,918,1);
 						
-						this.ManagePrivinix.AddWriteDataCommand((ushort)(57600+200+4),7,Obj.PageNum,"Calibration1");
-	                    this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
+						this.ManagePrivinix.AddWriteDataCommand(57600+200+4,7,Obj.PageNum,"Calibration1");
+	                    this.ManagePrivinix.AddWriteOneWordDataCommand(Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
 	                   
 		                    if(Form4.E416_version.Contains("MS90"))
 		                    {
@@ -81,10 +81,10 @@ namespace UPS_Ssetting_Tool
 		                    	JbusTool.Jbus_SetWord(this.ManagePrivinix.InterFaceJbusMem,2280,Calibration_Value_2);
 		                    	JbusTool.Jbus_SetWord(this.ManagePrivinix.MachineJbusMem,2280,Calibration_Value_2);
 		                    	
-		                        this.ManagePrivinix.AddWriteDataCommand((ushort)58482,3,Obj.PageNum,"Calibration1");
+		                        this.ManagePrivinix.AddWriteDataCommand(58482,3,Obj.PageNum,"Calibration1");
 		                    JbusTool.Jbus_SetWord(this.ManagePrivinix.InterFaceJbusMem,2274,1);
 		               		JbusTool.Jbus_SetWord(this.ManagePrivinix.MachineJbusMem,2274,1);
-		               		this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)58481,Obj.PageNum,"Write "+Obj.MyText);
+		               		this.ManagePrivinix.AddWriteOneWordDataCommand(58481,Obj.PageNum,"Write "+Obj.MyText);
 		            }
 	                this.InToWorkMode("Calibration1");
 					}
@@ -96,8 +96,8 @@ namespace UPS_Ssetting_Tool
 						
 						JbusTool.Jbus_SetWord(this.ManagePrivinix.InterFaceJbusMem,918,2);
 						JbusTool.Jbus_SetWord(this.ManagePrivinix.MachineJbusMem,918,2);
-	                    this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)(57807),Obj.PageNum,"Output Voltage");
-	                    this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
+	                    this.ManagePrivinix.AddWriteOneWordDataCommand(57807,Obj.PageNum,"Output Voltage");
+	                    this.ManagePrivinix.AddWriteOneWordDataCommand(Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
 	                    this.InToWorkMode("Calibration2");
 					}
 					
@@ -113,7 +113,7 @@ namespace UPS_Ssetting_Tool
 		              for(int n=0;n<1;n++)
 		              {
 		              	
-		              	ManagePrivinix.AddReadDataCommand((ushort)57506,1,-1357,"READ Data");
+		              	ManagePrivinix.AddReadDataCommand(57506,1,-1357,"READ Data");
 		              	
 		              }
 		              
@@ -124,13 +124,13 @@ namespace UPS_Ssetting_Tool
 				{
 					Done=false;
 					Done=Obj.DataInJbus(this.ManagePrivinix.InterFaceJbusMem);
-					this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
+					this.ManagePrivinix.AddWriteOneWordDataCommand(Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
 					
 					//丟擲事件中,是否要使用戶重啟UPS
 					if(Form4.E416_version.Contains("MS90"))
 					{
 						JbusTool.Jbus_SetWord(this.ManagePrivinix.InterFaceJbusMem,2272,1);
-						this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)58480,Obj.PageNum,"Write "+Obj.MyText);
+						this.ManagePrivinix.AddWriteOneWordDataCommand(58480,Obj.PageNum,"Write "+Obj.MyText);
 					}
 					
 					this.InToWorkMode("Write "+Obj.MyText);
@@ -159,7 +159,7 @@ namespace UPS_Ssetting_Tool
 		              
 		              for(int n=0;n<1;n++)
 		              {
-		              	ManagePrivinix.AddReadDataCommand((ushort)57506,1,-1359,"READ Data");
+		              	ManagePrivinix.AddReadDataCommand(57506,1,-1359,"READ Data");
 		              	
 		              }
 		              
@@ -184,11 +184,11 @@ namespace UPS_Ssetting_Tool
 				
 				Obj.DataInJbus(this.ManagePrivinix.MachineJbusMem);
               
-              this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
+              this.ManagePrivinix.AddWriteOneWordDataCommand(Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
               if(Obj.MyAdress <58128 || Obj.MyAdress>58143)
               {
               	JbusTool.Jbus_SetWord(this.ManagePrivinix.InterFaceJbusMem,912,1);
-              	this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)(57600+200),Obj.PageNum,"Write "+Obj.MyText);
+              	this.ManagePrivinix.AddWriteOneWordDataCommand(57600+200,Obj.PageNum,"Write "+Obj.MyText);
               }
               this.InToWorkMode("Write "+Obj.MyText);
 			}
@@ -206,8 +206,8 @@ namespace UPS_Ssetting_Tool
 				Obj.DataInJbus(this.ManagePrivinix.MachineJbusMem);
 	              JbusTool.Jbus_SetWord(this.ManagePrivinix.InterFaceJbusMem,912,1);
 	              //寫入指令
-	              this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
-	              this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)(57600+200),Obj.PageNum,"Write "+Obj.MyText);
+	              this.ManagePrivinix.AddWriteOneWordDataCommand(Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
+	              this.ManagePrivinix.AddWriteOneWordDataCommand(57600+200,Obj.PageNum,"Write "+Obj.MyText);
 	              this.InToWorkMode("Write "+Obj.MyText);  
 			}
 			
@@ -265,9 +265,9 @@ namespace UPS_Ssetting_Tool
 				
 				Obj.DataInJbus(this.ManagePrivinix.MachineJbusMem);
 				if(Obj.DataLen==1)
-				this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
+				this.ManagePrivinix.AddWriteOneWordDataCommand(Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
 				else
-				this.ManagePrivinix.AddWriteDataCommand((ushort)Obj.MyAdress,(ushort)Obj.DataLen,Obj.PageNum,"Write "+Obj.MyText);
+				this.ManagePrivinix.AddWriteDataCommand(Obj.MyAdress,Obj.DataLen,Obj.PageNum,"Write "+Obj.MyText);
 				
                 //監聽清除資訊的動作
                 if(Obj.MyAdress>=57634 && Obj.MyAdress<=57663)
@@ -283,7 +283,7 @@ namespace UPS_Ssetting_Tool
                 {
                 //丟擲事件中,是否要使用戶重啟UPS
                 JbusTool.Jbus_SetWord(this.ManagePrivinix.InterFaceJbusMem,912,1);
-                this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)(57600+200),Obj.PageNum,"Write "+Obj.MyText);
+                this.ManagePrivinix.AddWriteOneWordDataCommand(57600+200,Obj.PageNum,"Write "+Obj.MyText);
                 }
                 this.InToWorkMode("Write "+Obj.MyText);
 			}
@@ -322,23 +322,23 @@ namespace UPS_Ssetting_Tool
 		{
 			bool Done=false;
 			Done=Obj.DataInJbus(this.ManagePrivinix.InterFaceJbusMem);
-			this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
-			this.ManagePrivinix.AddReadDataCommand((ushort)58112,9,-14877,"");
+			this.ManagePrivinix.AddWriteOneWordDataCommand(Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
+			this.ManagePrivinix.AddReadDataCommand(58112,9,-14877,"");
 			this.InToWorkMode("Write "+Obj.MyText);
 		}
 		private void DryContactRealyWriteEvent(DryContactRealyObj Obj)
 		{
 			bool Done=false;
 			Done=Obj.DataInJbus(this.ManagePrivinix.InterFaceJbusMem);
-			this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
+			this.ManagePrivinix.AddWriteOneWordDataCommand(Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
 			this.InToWorkMode("Write "+Obj.MyText);
 		}
 		private void DryContactRealyWriteAndReadAllEvent(DryContactRealyObj Obj)
 		{
 			bool Done=false;
 			Done=Obj.DataInJbus(this.ManagePrivinix.InterFaceJbusMem);
-			this.ManagePrivinix.AddWriteOneWordDataCommand((ushort)Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
-			this.ManagePrivinix.AddReadDataCommand((ushort)58112,9,-14788,"");
+			this.ManagePrivinix.AddWriteOneWordDataCommand(Obj.MyAdress,Obj.PageNum,"Write "+Obj.MyText);
+			this.ManagePrivinix.AddReadDataCommand(58112,9,-14788,"");
 			this.InToWorkMode("Write "+Obj.MyText);
 		}
 		
@@ -372,8 +372,8 @@ namespace UPS_Ssetting_Tool
 			Done=Dry_Contract.DataInJbus(this.ManagePrivinix.InterFaceJbusMem);
 			Dry_Contract.DataInJbus(this.ManagePrivinix.MachineJbusMem);
 			
-			this.ManagePrivinix.AddWriteDataCommand((ushort)58112,9,-1,"Write ALL ");
-			this.ManagePrivinix.AddReadDataCommand((ushort)58112,9,-1487,"Read data");
+			this.ManagePrivinix.AddWriteDataCommand(58112,9,-1,"Write ALL ");
+			this.ManagePrivinix.AddReadDataCommand(58112,9,-1487,"Read data");
 			this.InToWorkMode("Write ALL");
 		}
 		
