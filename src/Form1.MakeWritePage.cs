@@ -1028,7 +1028,7 @@ namespace UPS_Ssetting_Tool
                     Show.Max = Convert.ToInt32(Column[9], 10);
                     Show.SetWorkModeShowOut(InJMC);
 
-                    For_Temperature.Add(Show);
+                    TPage1Obj.Add(Show);
 
                     //加入到頁面公用表格
                     PageObj.ControlList.Add(Show);

@@ -602,30 +602,29 @@ namespace UPS_Ssetting_Tool
 		}
         private void button15_Click_1(object sender, EventArgs e)
         {
-            byte[] g_byteMachineJbusMem = ManagePrivinix.InterFaceJbusMem;
             List<SpecialforReset> SFList = new List<SpecialforReset>();
             int POS = 0;
             double ADC_DATA = 0;
             for (int i = 57536; i <= 57579; i++)
             {
-                SpecialforReset AA = new SpecialforReset();
+                SpecialforReset ResetItem = new SpecialforReset();
                 POS = (i - 57344) * 2;
                 ADC_DATA = Privinix.JbusTool.Jbus_GetWord(ManagePrivinix.MachineJbusMem, POS);
-                AA.Position = i;
+                ResetItem.Position = i;
                 if (((Form4.SpecialFor_Reset == "AS19") && (this.MachineMode.ToString() == "ARES"))
                     && ((i == 57574)))
                 {
-                    AA.Resent_Value = (int)ADC_DATA;
+                    ResetItem.Resent_Value = (int)ADC_DATA;
                 }
                 else if ((this.MachineMode.ToString() == "ARES") && (i == 57574))
                 {
-                    AA.Resent_Value = 0;
+                    ResetItem.Resent_Value = 0;
                 }
                 else
                 {
-                    AA.Resent_Value = (int)ADC_DATA;
+                    ResetItem.Resent_Value = (int)ADC_DATA;
                 }
-                SFList.Add(AA);
+                SFList.Add(ResetItem);
             }
             Privinix.JbusTool.Jbus_SetWord(ManagePrivinix.InterFaceJbusMem, 910, 1);//WP Mode
             ManagePrivinix.AddWriteOneWordDataCommand(57799, 1, "Reset to EEProm Default");//WP Mode
@@ -638,33 +637,32 @@ namespace UPS_Ssetting_Tool
 
         private void button16_Click(object sender, EventArgs e)
         {
-            byte[] g_byteMachineJbusMem = ManagePrivinix.InterFaceJbusMem;
             List<SpecialforReset_Multi> SFList = new List<SpecialforReset_Multi>();
             int POS = 0;
             for (int i = 57536; i <= 57579; i++)
             {
                 POS = 0;
-                SpecialforReset_Multi AA = new SpecialforReset_Multi();
+                SpecialforReset_Multi ResetItem = new SpecialforReset_Multi();
                 POS = (i - 57344) * 2;
-                AA .Position_high=POS;
-                AA.Position_low = POS+1;
+                ResetItem.Position_high=POS;
+                ResetItem.Position_low = POS+1;
                 if ((Form4.SpecialFor_Reset == "AS19") && (this.MachineMode.ToString() == "ARES")
                     && (i == 57574))
                 {
-                    AA.Resent_Value_high =(ManagePrivinix.MachineJbusMem[POS]);
-                    AA.Resent_Value_low = (ManagePrivinix.MachineJbusMem[POS+1]);
+                    ResetItem.Resent_Value_high =(ManagePrivinix.MachineJbusMem[POS]);
+                    ResetItem.Resent_Value_low = (ManagePrivinix.MachineJbusMem[POS+1]);
                 }
                 else if ((this.MachineMode.ToString() == "ARES") && (i == 57574))
                 {
-                    AA.Resent_Value_high = Convert.ToByte(0);
-                    AA.Resent_Value_low = Convert.ToByte(0);
+                    ResetItem.Resent_Value_high = Convert.ToByte(0);
+                    ResetItem.Resent_Value_low = Convert.ToByte(0);
                 }
                 else
                 {
-                    AA.Resent_Value_high = (ManagePrivinix.MachineJbusMem[POS]);
-                    AA.Resent_Value_low = (ManagePrivinix.MachineJbusMem[POS + 1]);
+                    ResetItem.Resent_Value_high = (ManagePrivinix.MachineJbusMem[POS]);
+                    ResetItem.Resent_Value_low = (ManagePrivinix.MachineJbusMem[POS + 1]);
                 }
-                SFList.Add(AA);
+                SFList.Add(ResetItem);
             }
             Privinix.JbusTool.Jbus_SetWord(ManagePrivinix.InterFaceJbusMem, 910, 1);//WP Mode
             ManagePrivinix.AddWriteOneWordDataCommand(57799, 1, "Reset to EEProm Default");//WP Mode
@@ -772,56 +770,55 @@ namespace UPS_Ssetting_Tool
         {
             ManagePrivinix.AddReadDataCommand(61503, 1, -52, "ReadData");
             InToWorkMode("ReadData");
-            int s = Privinix.JbusTool.Jbus_GetWord(ManagePrivinix.MachineJbusMem, 8318);
             InToWorkMode("ReadData");
         }
         public static void Command_One()
         {
         }
-        public void OutLet_Setting_ClickEventCallBack(OutLet_setting_Group Obj, int xx)
+        public void OutLet_Setting_ClickEventCallBack(OutLet_setting_Group Obj, int OutletCommand)
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new OutLet_Setting_Click_To_Interface_Delegate(OutLet_Setting_ClickEventCallBack), new object[] { Obj, xx });
+                this.Invoke(new OutLet_Setting_Click_To_Interface_Delegate(OutLet_Setting_ClickEventCallBack), new object[] { Obj, OutletCommand });
             }
             else
             {
-                Thread S = new Thread(x => AskBoard(xx));
+                Thread S = new Thread(x => AskBoard(OutletCommand));
                 S.Start();
             }
         }
-        private void AskBoard(int xx)
+        private void AskBoard(int OutletCommand)
         {
             ManagePrivinix.AddReadDataCommand(57830, 1, -78, "READ E1E6");
             InToWorkMode("ReadData");
-            int xxx = 0;
-            WTF_Flag_Manual_Control_Switch = false;
-            while (!WTF_Flag_Manual_Control_Switch)
+            int SwitchValue = 0;
+            Manual_Outlet_Control_Switch_Readed = false;
+            while (!Manual_Outlet_Control_Switch_Readed)
             {
                 System.Threading.Thread.Sleep(500);
 
-                if (WTF_Flag_Manual_Control_Switch == true)
+                if (Manual_Outlet_Control_Switch_Readed == true)
                 {
                     break;
                 }
             }
-			WTF_Flag_Manual_Control_Switch = false;
+			Manual_Outlet_Control_Switch_Readed = false;
             bool[] temp = GetBinaryBoolArray(Manual_Outlet_Control_Switch_Value);
             
             
-            if (xx == 1)
+            if (OutletCommand == 1)
                 temp[15] = true;
-            else if (xx == 2)
+            else if (OutletCommand == 2)
                 temp[15] = false;
-            else if (xx == 3)
+            else if (OutletCommand == 3)
                 temp[14] = true;
-            else if (xx == 4)
+            else if (OutletCommand == 4)
                 temp[14] = false;
 
-            xxx = Convert.ToInt32(Bool_Convert_to_Int(temp));
+            SwitchValue = Convert.ToInt32(Bool_Convert_to_Int(temp));
             
             
-            Privinix.JbusTool.Jbus_SetWord(ManagePrivinix.InterFaceJbusMem, 972, (xxx));
+            Privinix.JbusTool.Jbus_SetWord(ManagePrivinix.InterFaceJbusMem, 972, SwitchValue);
             ManagePrivinix.AddWriteOneWordDataCommand(57830, 1, "Write Write ALL");
             ManagePrivinix.AddReadDataCommand(57830, 1, -52, "ReadData");
             InToWorkMode("Write ALL");

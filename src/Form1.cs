@@ -27,7 +27,7 @@ namespace UPS_Ssetting_Tool
         public delegate void WriteMultiComboBoxSelect_Form1Delegate(WriteComboBox_Multiple Obj);
         public delegate void AutonomyObjSelect_Form1Delegate(AutonomyObj Obj);
         public delegate void DryContactRealyDelegate_Default_All_inForm1(DryContactRealyObj Obj);
-        public delegate void OutLet_Setting_Click_To_Interface_Delegate(OutLet_setting_Group Obj, int xx);
+        public delegate void OutLet_Setting_Click_To_Interface_Delegate(OutLet_setting_Group Obj, int OutletCommand);
 
         public static PageAllObj BatteryStatus;
         public static bool IsAgency = Form4.Identity == Form4.identity.Agency;
@@ -61,11 +61,11 @@ namespace UPS_Ssetting_Tool
         List<string> _All_Imformation_ = new List<string>();
         MachineModeEnum MachineMode;
         int CalibationStep = 0;
-        volatile bool WTF_Flag_Manual_Control_Switch = false;
+        volatile bool Manual_Outlet_Control_Switch_Readed = false;
         System.Threading.Thread workerThread;
         volatile bool Working = false;
-        bool DryCard_CheckAndRead_OK = false;
-        bool DryCard_IO_CheckAndRead_OK = false;
+        bool DryCard_CheckAndRead_Fail = false;
+        bool DryCard_IO_CheckAndRead_Fail = false;
         bool drycard_Default_seperate = false;
         bool fakeFlag = false;
         string Global_FileName = "";
@@ -74,7 +74,6 @@ namespace UPS_Ssetting_Tool
         int oldRelayNumber = -1;
         int oldRelayNumber_1 = -1;
         List<ShowObj> TPage1Obj = new List<ShowObj>();
-        List<ShowObj> For_Temperature { get { return TPage1Obj; } }
         DateTime BatteryTime;
         string PortName = "";
         private specialSetting spSetting = new specialSetting();
@@ -588,7 +587,7 @@ namespace UPS_Ssetting_Tool
                     Val.PageNumber == -78 )
                 {
                     Manual_Outlet_Control_Switch_Value = Arry[3] * 256 + Arry[4];   // 1st byte:id, 2nd byte:function,  3rd byte:count, 4th, 5th byte:data
-                    WTF_Flag_Manual_Control_Switch = true;                           // for manual control button pushed.
+                    Manual_Outlet_Control_Switch_Readed = true;                           // for manual control button pushed.
                 }
                 F2.Setprogress(ManagePrivinix.getWorkschedule()); 
             }
@@ -754,21 +753,21 @@ namespace UPS_Ssetting_Tool
                         {
                             if (IsAgency == true)
                             {
-                                DryCard_CheckAndRead_OK = false;
+                                DryCard_CheckAndRead_Fail = false;
                                 for (Int32 i = 0; i < 5; i++)
                                 {
                                     if (DryContactRealyObj.DryCard_WriteValue_Temp[i] != ManageClass.Return_DryCard_Nine_Value[i] && DryContactRealyObj.DryCard_WriteValue_Temp[i] != 0)
                                     {
                                         if (DryContactRealyObj.DryCard_WriteValue_Temp[i] != ManageClass.Return_DryCard_Nine_Value[i])
                                         {
-                                            DryCard_CheckAndRead_OK = true;
+                                            DryCard_CheckAndRead_Fail = true;
                                             break;
                                         }
                                     }
                                 }
                             }
 
-                            if (DryCard_CheckAndRead_OK == true)
+                            if (DryCard_CheckAndRead_Fail == true)
                             {
 
                                 for (Int32 i = 0; i < DryContactRealyObj.DryCard_WriteValue_Temp.Length; i++)
@@ -795,21 +794,21 @@ namespace UPS_Ssetting_Tool
 
                             if (IsAgency == true)
                             {
-                                DryCard_IO_CheckAndRead_OK = false;
+                                DryCard_IO_CheckAndRead_Fail = false;
                                 for (Int32 i = 0; i < 9; i++)
                                 {
                                     if (DryContactIOPutObj.DryCard_IO_WriteValue_Temp[i] != -9999 && DryContactIOPutObj.DryCard_IO_WriteValue_Temp[i] != ManageClass.Return_DryCard_Nine_Value[i])
                                     {
                                         if (DryContactIOPutObj.DryCard_IO_WriteValue_Temp[i] != ManageClass.Return_DryCard_Nine_Value[i])
                                         {
-                                            DryCard_IO_CheckAndRead_OK = true;
+                                            DryCard_IO_CheckAndRead_Fail = true;
                                             break;
                                         }
                                     }
                                 }
                             }
 
-                            if (DryCard_IO_CheckAndRead_OK == true)
+                            if (DryCard_IO_CheckAndRead_Fail == true)
                             {
 
                                 for (Int32 i = 0; i < DryContactRealyObj.DryCard_WriteValue_Temp.Length; i++)

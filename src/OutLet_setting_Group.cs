@@ -17,7 +17,7 @@ namespace UPS_Ssetting_Tool
         private ComboBox comboBox2;
         private Button button2;
 
-        public delegate void OutLet_setting_GroupWriteClickDelegate(OutLet_setting_Group Obj, int xx);
+        public delegate void OutLet_setting_GroupWriteClickDelegate(OutLet_setting_Group Obj, int OutletCommand);
         public event OutLet_setting_GroupWriteClickDelegate WriteClickEvent;
 
         public OutLet_setting_Group()
