@@ -57,8 +57,8 @@ namespace UPS_Ssetting_Tool
                     TextBox.Max = Convert.ToInt32(Column[9], 10);
 
                     TextBox.SetWorkModeShowOut(InJMC);
-                    int WorkModeddd = InJMC.GetWord(TextBox.MyAdress);
-                    if (WorkModeddd == 2)
+                    int WorkMode = InJMC.GetWord(TextBox.MyAdress);
+                    if (WorkMode == 2)
                         TextBox.ReadOnly = true;
                     if (!IsFactory && !IsAgency)
                     {
@@ -533,10 +533,10 @@ namespace UPS_Ssetting_Tool
                     StringBox.Max = Convert.ToInt32(Column[9], 10);
 
                     StringBox.SetWorkModeShowOut(InJMC);
-                    int WorkModeddd = InJMC.GetWord(StringBox.MyAdress);
+                    int WorkMode = InJMC.GetWord(StringBox.MyAdress);
 
                     //only read flag setting
-                    if ((WorkModeddd == 2) && (!IsESS)) StringBox.ReadOnly = true;
+                    if ((WorkMode == 2) && (!IsESS)) StringBox.ReadOnly = true;
                     //加入回呼函數
                     StringBox.WriteClickEvent += new WriteStringBox.WriteStringBoxWriteClickDelegate(this.WriteFatherClickEventCallBack);
 
@@ -1232,7 +1232,7 @@ namespace UPS_Ssetting_Tool
                             }
                             else
                             {
-                                int Tnum = Convert.ToInt32(Column[j].ToString());
+                                int Tnum = Convert.ToInt32(Column[j]);
                                 Combo.MyComboBox3.Items.Add(Column[j]);
                                 Combo.ComboVal_3.Add(Convert.ToInt32(Column[j + 1]));
                                 if (Tnum <= 6)
@@ -1398,8 +1398,8 @@ namespace UPS_Ssetting_Tool
                     TextBox.Max = Convert.ToInt32(Column[9], 10);
 
                     TextBox.SetWorkModeShowOut(InJMC);
-                    int WorkModeddd = InJMC.GetWord(TextBox.MyAdress);
-                    if (WorkModeddd == 2)
+                    int WorkMode = InJMC.GetWord(TextBox.MyAdress);
+                    if (WorkMode == 2)
                         TextBox.ReadOnly = true;
 
                     //加入回呼函數

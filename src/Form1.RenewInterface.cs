@@ -516,7 +516,6 @@ namespace UPS_Ssetting_Tool
                                 else if (bComboBox2 == false && bComboBox3 == false)
                                 {
                                     ((WriteComboBox_plus_TextBox)cTempObj).Height = 25;
-                                    iPlusHeight = iPlusHeight;
                                 }
                             }
 
@@ -552,8 +551,7 @@ namespace UPS_Ssetting_Tool
                 else if (cTempObj is WriteTextBox)
                 {
                     InPanel.Controls.Remove(cTempObj);
-                    WriteTextBox Mytmp = (WriteTextBox)cTempObj;
-                    Mytmp.SetShowOut(ManagePrivinix.MachineJbusMem);
+                    ((WriteTextBox)cTempObj).SetShowOut(ManagePrivinix.MachineJbusMem);
                     cTempObj.Visible = ((WriteTextBox)cTempObj).ShoOut;
                     if (cTempObj.Visible)
                     {
@@ -1008,7 +1006,7 @@ namespace UPS_Ssetting_Tool
                 }
                 else if (cTempObj is WriteComboBox_Multiple)
                 {
-                    int iTempCount = ((WriteComboBox_Multiple)cTempObj).Return_Index();
+                    int iTempSelectIndex = ((WriteComboBox_Multiple)cTempObj).Return_Index();
                     InPanel.Controls.Remove(cTempObj);
                     cTempObj.Visible = ((WriteComboBox_Multiple)cTempObj).ShoOut;
                     if (cTempObj.Visible)
@@ -1021,7 +1019,7 @@ namespace UPS_Ssetting_Tool
                         }
                         else
                         {
-                            if (iTempCount == 0)
+                            if (iTempSelectIndex == 0)
                                 cTempObj.Height = 32;
                             else
                                 cTempObj.Height = (1 + ((WriteComboBox_Multiple)cTempObj).getMulitComboBoxCount) * 32 + 8;
