@@ -297,11 +297,11 @@ namespace UPS_Ssetting_Tool
                     strFmt.LineAlignment = StringAlignment.Center;
                     //設定文字於控制項置中
                     strFmt.Alignment = StringAlignment.Center;
-                    Brush backColorBrush = new SolidBrush(comboBox.ForeColor);
-                    Brush foreColorBrush = backColorBrush;
+                    Brush textBrush = new SolidBrush(comboBox.ForeColor);
+                    Brush foreColorBrush = textBrush;
                     if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
-                        backColorBrush = SystemBrushes.HighlightText;
-                    e.Graphics.DrawString(comboBox.Items[e.Index].ToString(), comboBox.Font, backColorBrush, e.Bounds, strFmt);
+                        textBrush = SystemBrushes.HighlightText;
+                    e.Graphics.DrawString(comboBox.Items[e.Index].ToString(), comboBox.Font, textBrush, e.Bounds, strFmt);
                     foreColorBrush.Dispose();
                     strFmt.Dispose();
                 }

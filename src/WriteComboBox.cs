@@ -73,7 +73,6 @@ namespace UPS_Ssetting_Tool {
 
 			if(MyAdress == (57698)) {
 				Int64 data = 0;
-				Int64 data2 = 0;
 				int _MyAdress = (MyAdress - AdressOffset) * 2;
 				int _MyAdress2 = (MyAdress2 - AdressOffset) * 2;
 				bool[] data_bools = new bool[16];
@@ -82,29 +81,28 @@ namespace UPS_Ssetting_Tool {
 					data = Privinix.JbusTool.Jbus_GetDoubleWord(JbusMem, _MyAdress);
 				} else {
 					data = Privinix.JbusTool.Jbus_GetWord(JbusMem, _MyAdress);
-					data2 = Privinix.JbusTool.Jbus_GetWord(JbusMem, _MyAdress2);
 					Privinix.JbusTool.Jbus_WordToBool(JbusMem, _MyAdress2, ref data_bools);
 				}
 
-				int aa = 0;
+				int SelectIndex = 0;
 				// E070 > 1500 高壓
 				// E070 < 1500 低壓 台版各廠牌
 				if(Form4.IsNXT) {
 					if(E070 <= 1500) {
 						for(int i = 0; i < ComboVal.Count; i++) {
 							if(ComboVal[i] == data - 2) {
-								aa = i;
+								SelectIndex = i;
 							}
 						}					
 
 						comboBox3.Items.Clear();
 						comboBox3.Items.Add("120V");
 						comboBox3.Items.Add("100V");
-						comboBox3.SelectedIndex = aa;
+						comboBox3.SelectedIndex = SelectIndex;
 					} else {
 						for(int i = 0; i < ComboVal.Count; i++) {
 							if(ComboVal[i] == data) {
-								aa = i;
+								SelectIndex = i;
 							}
 						}
 						
@@ -114,13 +112,13 @@ namespace UPS_Ssetting_Tool {
 						comboBox3.Items.Add("120V");
 						comboBox3.Items.Add("100V");
 						comboBox3.Items.Add("127V");
-						comboBox3.SelectedIndex = aa;					
+						comboBox3.SelectedIndex = SelectIndex;					
 					}
 				} else if(Form4.isSpecificVer) {
 
 					for(int i = 0; i < ComboVal.Count; i++) {
 						if(ComboVal[i] == data) {
-							aa = i;
+							SelectIndex = i;
 						}
 					}
 					
@@ -130,7 +128,7 @@ namespace UPS_Ssetting_Tool {
 					comboBox3.Items.Add("120V");
 					comboBox3.Items.Add("100V");
 					comboBox3.Items.Add("127V");
-					comboBox3.SelectedIndex = aa;	
+					comboBox3.SelectedIndex = SelectIndex;	
 
 
 				} else {
@@ -138,7 +136,7 @@ namespace UPS_Ssetting_Tool {
 						//in low
 						for(int i = 0; i < ComboVal.Count; i++) {
 							if(ComboVal[i] == data) {
-								aa = i;
+								SelectIndex = i;
 							}
 						}
 
@@ -148,30 +146,29 @@ namespace UPS_Ssetting_Tool {
 						comboBox3.Items.Add("240V");
 						comboBox3.Items.Add("200V");
 						comboBox3.Items.Add("208V");
-						comboBox3.SelectedIndex = aa;
+						comboBox3.SelectedIndex = SelectIndex;
 					} else {
 						//in high
 						for(int i = 0; i < ComboVal.Count; i++) {
 							if(ComboVal[i] == data) {
-								aa = i;
+								SelectIndex = i;
 							}
 						}
 
 
-						comboBox3.Items.Clear();
 						comboBox3.Items.Clear();
 						comboBox3.Items.Add("110V");
 						comboBox3.Items.Add("115V");
 						comboBox3.Items.Add("120V");
 						comboBox3.Items.Add("100V");
 						comboBox3.Items.Add("127V");
-						comboBox3.SelectedIndex = aa;
+						comboBox3.SelectedIndex = SelectIndex;
 					}					
 				}
 			} else if(MyAdress == 57683) {
 				Int64 data = 0;
 
-				int _MyAdress = (57683 - AdressOffset) * 2;
+				int _MyAdress = (MyAdress - AdressOffset) * 2;
 				bool[] bools = new bool[16];
 				Privinix.JbusTool.Jbus_WordToBool(JbusMem, _MyAdress, ref bools);
 				data = Convert.ToInt16(bools[_0xE153_bit]);
@@ -183,7 +180,7 @@ namespace UPS_Ssetting_Tool {
 			} else if(MyAdress == 57684) {
 				Int64 data = 0;
 
-				int _MyAdress = (57684 - AdressOffset) * 2;
+				int _MyAdress = (MyAdress - AdressOffset) * 2;
 				bool[] bools = new bool[16];
 				Privinix.JbusTool.Jbus_WordToBool(JbusMem, _MyAdress, ref bools);
 				data = Convert.ToInt16(bools[0]);
@@ -206,11 +203,10 @@ namespace UPS_Ssetting_Tool {
 			} else if(MyAdress == 57685) {
 				Int64 data = 0;
 
-				int _MyAdress = (57685 - AdressOffset) * 2;
+				int _MyAdress = (MyAdress - AdressOffset) * 2;
 				bool[] bools = new bool[16];
 				Privinix.JbusTool.Jbus_WordToBool(JbusMem, _MyAdress, ref bools);
 
-				string aaaa = label2.Text; 
 
 				if(_0xE155_bit == 0) {
 					data = Convert.ToInt16(bools[0]);
@@ -346,13 +342,13 @@ namespace UPS_Ssetting_Tool {
 					}
 				}
 
-				int aa = 0;
+				int SelectIndex = 0;
 				for(int i = 0; i < ComboVal.Count; i++) {
 					if(ComboVal[i] == data) {
-						aa = i;
+						SelectIndex = i;
 					}
 				}
-				comboBox3.SelectedIndex = aa;
+				comboBox3.SelectedIndex = SelectIndex;
 
 				try {
 					if(MyAdress == 57760) {
@@ -775,7 +771,7 @@ namespace UPS_Ssetting_Tool {
 		public void SelectIndex_ComboBox_For_Default_Inverter_voltage_configuraiton(int _index) {
 			
 			string _text = comboBox3.Items[comboBox3.SelectedIndex].ToString();
-			int _data = Convert.ToInt32(_text.Substring(0, 3).ToString());
+			int _data = Convert.ToInt32(_text.Substring(0, 3));
 			Console.WriteLine(_text);
 			if(_data >= 200) {
 				comboBox3.SelectedIndex = 1;

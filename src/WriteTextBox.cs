@@ -605,22 +605,22 @@ namespace UPS_Ssetting_Tool
 
             try
             {
-                Double me = System.Convert.ToDouble(textBox37.Text);
+                Double NewValue = System.Convert.ToDouble(textBox37.Text);
                 if (Rate == 1)
                 {
-                    textBox37.Text = string.Format("{0:0}", me);
+                    textBox37.Text = string.Format("{0:0}", NewValue);
                 }
                 else if (Rate == 10)
                 {
-                    textBox37.Text = string.Format("{0:0.0}", me);
+                    textBox37.Text = string.Format("{0:0.0}", NewValue);
                 }
                 else if (Rate == 100)
                 {
-                    textBox37.Text = string.Format("{0:0.00}", me);
+                    textBox37.Text = string.Format("{0:0.00}", NewValue);
                 }
                 else if (Rate == 1000)
                 {
-                    textBox37.Text = string.Format("{0:0.000}", me);
+                    textBox37.Text = string.Format("{0:0.000}", NewValue);
                 }
 
                 if (MyAdress == 0xE1AB)
