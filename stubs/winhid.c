@@ -15,7 +15,6 @@
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
-#include <time.h>
 #include <unistd.h>
 #include <arpa/inet.h>
 #include <netinet/in.h>
@@ -176,13 +175,6 @@ int CloseHandle(int handle)
 int CancelIo(int handle)
 {
     return socket_of(handle) >= 0;
-}
-
-unsigned GetTickCount(void)
-{
-    struct timespec ts;
-    clock_gettime(CLOCK_MONOTONIC, &ts);
-    return (unsigned)(ts.tv_sec * 1000u + ts.tv_nsec / 1000000);
 }
 
 /* ---- hid ---- */
