@@ -17,19 +17,14 @@ namespace UPS_Ssetting_Tool.Tests
     public class CoreTests
     {
         /// <summary>
-        /// A member by name, private ones too: a field (get, or set with a value) or a method; Obj may be a Type (statics).
+        /// A private field by name: get it, or set it when a value is given.
         /// </summary>
         static object Priv(object Obj, string Name, params object[] Args)
         {
-            Type T = Obj as Type ?? Obj.GetType();
-            object Self = Obj is Type ? null : Obj;
-            FieldInfo F = T.GetField(Name, BindingFlags.NonPublic | BindingFlags.Instance);
-            if (F == null) return T.GetMethod(Name).Invoke(Self, Args);
-            if (Args.Length == 1) F.SetValue(Self, Args[0]);
-            return F.GetValue(Self);
+            FieldInfo F = Obj.GetType().GetField(Name, BindingFlags.NonPublic | BindingFlags.Instance);
+            if (Args.Length == 1) F.SetValue(Obj, Args[0]);
+            return F.GetValue(Obj);
         }
-
-        static readonly Type Functions = typeof(Form1).Assembly.GetType("UPS_Ssetting_Tool.FunctionClass");
 
         static byte[] Crc(params byte[] Frame)
         {
@@ -154,7 +149,7 @@ namespace UPS_Ssetting_Tool.Tests
             string File1 = Path.GetTempFileName();
             try
             {
-                Priv(Functions, "SaveMemToFile", Image, File1);
+                FunctionClass.SaveMemToFile(Image, File1);
                 JBUSMemClass Jmc = new JBUSMemClass();
                 Jmc.StringToMem(File.ReadAllText(File1));
                 Assert.Equal(Image, Jmc.Mem);
@@ -175,9 +170,9 @@ namespace UPS_Ssetting_Tool.Tests
             string File1 = Path.GetTempFileName();
             try
             {
-                Priv(Functions, "SaveJMCWithTitleAndSecurity", Saved, File1, "MS_III work modes");
+                FunctionClass.SaveJMCWithTitleAndSecurity(Saved, File1, "MS_III work modes");
                 Assert.DoesNotContain("Adress", File.ReadAllText(File1));
-                Assert.Equal("MS_III work modes", Priv(Functions, "LoadJMCWithTitleAndSecurity", Loaded, File1));
+                Assert.Equal("MS_III work modes", FunctionClass.LoadJMCWithTitleAndSecurity(Loaded, File1));
                 Assert.Equal(Saved.Mem, Loaded.Mem);
             }
             finally
@@ -185,7 +180,7 @@ namespace UPS_Ssetting_Tool.Tests
                 File.Delete(File1);
             }
             // the shipped file decrypts with the same key
-            Priv(Functions, "LoadJMCWithTitleAndSecurity", new JBUSMemClass(), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WorkMode.jmc"));
+            FunctionClass.LoadJMCWithTitleAndSecurity(new JBUSMemClass(), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WorkMode.jmc"));
         }
 
         [Fact]
@@ -213,7 +208,7 @@ namespace UPS_Ssetting_Tool.Tests
         {
             byte[] Name = new byte[128];
             Assert.Equal(0, openpty(out int Master, out int Slave, Name, IntPtr.Zero, IntPtr.Zero));
-            LanbeRix.ModelClass Port = (LanbeRix.ModelClass)Activator.CreateInstance(typeof(LanbeRix.ModelClass).Assembly.GetType("LanbeRix.RS232"), true);
+            LanbeRix.ModelClass Port = new LanbeRix.RS232();
             try
             {
                 Port.SetDevice(System.Text.Encoding.ASCII.GetString(Name).TrimEnd('\0') + ",9600");

@@ -144,7 +144,7 @@ namespace UPS_Ssetting_Tool.Tests
         [Fact]
         public void ResetKeepingTheAdcValuesWritesThemBack()
         {
-            int Saved = Ui.Run(() => Privinix.JbusTool.Jbus_GetWord(((CODE.ManageClass)Rig.Get(On.Main, "ManagePrivinix")).MachineJbusMem, 0xC4 * 2));
+            int Saved = Ui.Run(() => Privinix.JbusTool.Jbus_GetWord(On.Main.ManagePrivinix.MachineJbusMem, 0xC4 * 2));
             int Before = Ui.Count("READ ALL Success.");
             Ups.Write(0xE1C7, 0);
             On.Click(On.Main, "button16");
@@ -235,7 +235,7 @@ namespace UPS_Ssetting_Tool.Tests
     }
 
     /// <summary>
-    /// Calibration and the battery date, each on a Form1 of its own.
+    /// Write-all, calibration and the battery date, on a Form1 apart from the one of FormJobTests.
     /// </summary>
     public class FreshFormJobTests : IClassFixture<Online>
     {
@@ -267,7 +267,7 @@ namespace UPS_Ssetting_Tool.Tests
             WriteButton Step = ((PageAllObj)Rig.Get(On.Main, "Calibration")).ButtonList.First(b => b.MyText == "Calibration");
             WriteTextBox Output = On.Row<WriteTextBox>("Calibration", 0xE1CF);
             Ui.Run(() => ((TextBox)Rig.Get(Output, "textBox37")).Text = "230.5");
-            Ui.Run(() => Rig.Call(On.Main, "ButtonWriteClickEventCallBack", Step));
+            Ui.Run(() => On.Main.ButtonWriteClickEventCallBack(Step));
             On.Wait(() => Ups.Read(0xE1CB) == 1 && Ups.Read(0xE1CF) == 2305);
         }
 
@@ -291,7 +291,7 @@ namespace UPS_Ssetting_Tool.Tests
         public void BatteryDateIsHiddenAfterExpiryAndWritesBehindIt()
         {
             Assert.False(Ui.Run(() => ((Button)Rig.Get(On.Main, "InToBatterySettingButton")).Visible));
-            YearMonthDay Date = ((PageAllObj)Rig.Get(typeof(Form1), "BatteryStatus")).YearMonthDayList.First();
+            YearMonthDay Date = Form1.BatteryStatus.YearMonthDayList.First();
             Ui.Run(() => Rig.Call(On.Main, "InToBatterySettingButton_Click", null, EventArgs.Empty));
             Assert.True(Ui.Run(() => Date.Enabled));
             On.Click(Date, "button8");
@@ -354,7 +354,7 @@ namespace UPS_Ssetting_Tool.Tests
             {
                 Ui.Run(() => new Form1("AS1E", File).Show());
                 Ui.WaitBox("READ ALL Success.");
-                WriteTextBox Batteries = ((PageAllObj)Rig.Get(typeof(Form1), "BatteryStatus")).TextList.First(x => x.MyAdress == 0xE149);
+                WriteTextBox Batteries = Form1.BatteryStatus.TextList.First(x => x.MyAdress == 0xE149);
                 Assert.True(Rig.Until(() => Ui.Run(() => Batteries.Value()) == "17", 10000));
             }
         }

@@ -198,13 +198,12 @@ namespace UPS_Ssetting_Tool.Tests
 
         public static object Get(object Obj, string Name)
         {
-            Type T = Obj as Type ?? Obj.GetType();
-            for (; T != null; T = T.BaseType)
+            for (Type T = Obj.GetType(); T != null; T = T.BaseType)
             {
                 FieldInfo F = T.GetField(Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
-                if (F != null) return F.GetValue(Obj is Type ? null : Obj);
+                if (F != null) return F.GetValue(Obj);
                 PropertyInfo P = T.GetProperty(Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
-                if (P != null) return P.GetValue(Obj is Type ? null : Obj);
+                if (P != null) return P.GetValue(Obj);
             }
             throw new MissingMemberException(Name);
         }
